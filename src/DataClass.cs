@@ -70,3 +70,13 @@ public class ShopInfo {
 	public int multiple;
 	public int price;
 }
+
+[System.Serializable]
+public class GainInfo {
+
+	public int id;
+	public string cnname;
+	public string enname;
+	public string buttext;		//按钮上的提示文字
+	public float value;			//持续秒数
+}

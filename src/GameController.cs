@@ -1,7 +1,6 @@
 using System;
 using GameAnalyticsSDK;
 using UnityEngine;
-using UnityEngine.Networking;
 
 public class GameController : MonoBehaviour {
 

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms;
 using CProj;
 using System.Reflection.Emit;
-using CProj.ReferencePool;
 using GameAnalyticsSDK;
 
 

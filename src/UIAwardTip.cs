@@ -122,9 +122,6 @@ public class UIAwardTip : MonoBehaviour {
         // This reads userdata.gold before the next line adds to it, so the animation starts from
         // the old amount and moves toward the new one.
         GameMain.uiMain.LerpChangeGold(userdata.gold, userdata.goldIndex, GameMain.instance._CurrentGold * reward, GameMain.instance._CurrentGoldIndex, reward == 1 ? 3 : 4);
-        // The gain is the current gold times the multiplier, added in the same value-and-index
-        // form as the saved gold.
-        userdata.gold = MathfExpand.ADD(userdata.gold, userdata.goldIndex, GameMain.instance._CurrentGold * reward, GameMain.instance._CurrentGoldIndex);
         GameMain.instance.CurrengGoldSaveInUserData(reward);
         GameMain.uiMain.UpdateTopPanelInfo();
     }

@@ -38,7 +38,7 @@ public class UIGuide : MonoBehaviour
 
         // On these screen types the top and bottom panels grow by 100 and 50 in height and the
         // buttons move up 25 to match the taller layout.
-        if (GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.IsX || GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.GooglePixel||GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.AndroidAllScreen)
+        if (GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.IphoneX || GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.GooglePixel||GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.AndroidAllScreen)
         {
 
             RectTransform LevelUpRT = m_LevelUpButton.GetComponent<RectTransform>();

@@ -224,7 +224,7 @@ public class UIMain : MonoBehaviour
         //AndroidAllScreen
         if (GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.AndroidAllScreen
             || GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.GooglePixel
-            || GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.IPhoneX)
+            || GameMain.instance.m_ResLvingPowerType == ResolvingPowerType.IphoneX)
         {
             _TopPanelRect.anchoredPosition = new Vector2(_TopPanelRect.anchoredPosition.x, _TopPanelRect.anchoredPosition.y - 50);
             _TopPanelRect.sizeDelta = new Vector2(_TopPanelRect.sizeDelta.x, _TopPanelRect.sizeDelta.y + 100);

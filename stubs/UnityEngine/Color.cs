@@ -1,0 +1,132 @@
+// Stand-in for Unity's UnityEngine.Color: RGBA floats, the named colours, Lerp and HSV conversion.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public Color(float r, float g, float b) : this(r, g, b, 1f)
+        {
+        }
+
+        public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+        public static Color grey { get { return gray; } }
+        public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
+        public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
+        public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
+        public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
+        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
+        public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
+        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+
+        public static Color Lerp(Color a, Color b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+        }
+
+        public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
+        public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
+        public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
+        public static Color operator *(Color a, float f) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
+        public static Color operator /(Color a, float f) { return new Color(a.r / f, a.g / f, a.b / f, a.a / f); }
+
+        public static bool operator ==(Color a, Color b)
+        {
+            return Math.Abs(a.r - b.r) < 1e-5f && Math.Abs(a.g - b.g) < 1e-5f && Math.Abs(a.b - b.b) < 1e-5f && Math.Abs(a.a - b.a) < 1e-5f;
+        }
+
+        public static bool operator !=(Color a, Color b) { return !(a == b); }
+
+        public override bool Equals(object other) { return other is Color c && r == c.r && g == c.g && b == c.b && a == c.a; }
+        public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
+
+        /// <summary>
+        /// Hue, saturation and value, each in 0..1.
+        /// </summary>
+        public static void RGBToHSV(Color rgbColor, out float H, out float S, out float V)
+        {
+            float max = Math.Max(rgbColor.r, Math.Max(rgbColor.g, rgbColor.b));
+            float min = Math.Min(rgbColor.r, Math.Min(rgbColor.g, rgbColor.b));
+            float delta = max - min;
+            V = max;
+            S = max > 0f ? delta / max : 0f;
+            if (delta <= 0f)
+            {
+                H = 0f;
+                return;
+            }
+            float h;
+            if (max == rgbColor.r)
+            {
+                h = (rgbColor.g - rgbColor.b) / delta;
+            }
+            else if (max == rgbColor.g)
+            {
+                h = 2f + (rgbColor.b - rgbColor.r) / delta;
+            }
+            else
+            {
+                h = 4f + (rgbColor.r - rgbColor.g) / delta;
+            }
+            h /= 6f;
+            H = h < 0f ? h + 1f : h;
+        }
+
+        public static Color HSVToRGB(float H, float S, float V)
+        {
+            return HSVToRGB(H, S, V, true);
+        }
+
+        public static Color HSVToRGB(float H, float S, float V, bool hdr)
+        {
+            Color c = new Color(V, V, V, 1f);
+            if (S == 0f || V == 0f)
+            {
+                return hdr || V <= 1f ? c : new Color(1f, 1f, 1f, 1f);
+            }
+            float h6 = H * 6f;
+            int sector = (int)Math.Floor(h6);
+            float f = h6 - sector;
+            float p = V * (1f - S);
+            float q = V * (1f - S * f);
+            float t = V * (1f - S * (1f - f));
+            switch (((sector % 6) + 6) % 6)
+            {
+                case 0: c = new Color(V, t, p); break;
+                case 1: c = new Color(q, V, p); break;
+                case 2: c = new Color(p, V, t); break;
+                case 3: c = new Color(p, q, V); break;
+                case 4: c = new Color(t, p, V); break;
+                default: c = new Color(V, p, q); break;
+            }
+            if (!hdr)
+            {
+                c = new Color(Mathf.Clamp01(c.r), Mathf.Clamp01(c.g), Mathf.Clamp01(c.b), 1f);
+            }
+            return c;
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+        }
+    }
+}

@@ -1,0 +1,137 @@
+// Stand-in for Unity's UnityEngine.EventSystems: UIBehaviour, EventSystem (raycasts find nothing), pointer event data and EventTrigger entries.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+    }
+
+    /// <summary>
+    /// current is the last EventSystem made (or a bare one when the scene has none); with no
+    /// renderer, RaycastAll finds nothing.
+    /// </summary>
+    public class EventSystem : UIBehaviour
+    {
+        static EventSystem s_Current;
+
+        public EventSystem()
+        {
+            s_Current = this;
+        }
+
+        public static EventSystem current
+        {
+            get
+            {
+                if (Object.IsNull(s_Current))
+                {
+                    s_Current = new EventSystem();
+                }
+                return s_Current;
+            }
+            set { s_Current = value; }
+        }
+
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+        }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem)
+        {
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position;
+        public Vector2 pressPosition;
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+        }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+        public float distance;
+    }
+
+    public enum EventTriggerType
+    {
+        PointerEnter,
+        PointerExit,
+        PointerDown,
+        PointerUp,
+        PointerClick,
+        Drag,
+        Drop,
+        Scroll,
+        UpdateSelected,
+        Select,
+        Deselect,
+        Move,
+        InitializePotentialDrag,
+        BeginDrag,
+        EndDrag,
+        Submit,
+        Cancel
+    }
+
+    public class EventTrigger : MonoBehaviour
+    {
+        [Serializable]
+        public class TriggerEvent : UnityEvent<BaseEventData>
+        {
+        }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        [SerializeField]
+        List<Entry> m_Delegates = new List<Entry>();
+
+        public List<Entry> triggers
+        {
+            get { return m_Delegates; }
+            set { m_Delegates = value; }
+        }
+
+        void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (Entry entry in m_Delegates.ToArray())
+            {
+                if (entry.eventID == id && entry.callback != null)
+                {
+                    entry.callback.Invoke(eventData);
+                }
+            }
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerDown, eventData);
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerUp, eventData);
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerClick, eventData);
+        }
+    }
+}

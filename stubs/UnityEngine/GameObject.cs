@@ -1,0 +1,308 @@
+// Stand-in for Unity's UnityEngine.GameObject: name, tag, layer, active state, components, SendMessage, Find.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal Transform m_Transform;
+        internal readonly List<Component> m_Components = new List<Component>();
+        internal bool m_ActiveSelf = true;
+        internal bool m_Prefab;
+
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            m_Name = name;
+            m_Transform = new Transform();
+            m_Transform.m_GameObject = this;
+            m_Components.Add(m_Transform);
+            Engine.Register(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type type in components)
+            {
+                AddComponent(type);
+            }
+        }
+
+        public Transform transform
+        {
+            get { return m_Transform; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get { return m_ActiveSelf; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = m_Transform; t != null; t = t.m_Parent)
+                {
+                    if (!t.m_GameObject.m_ActiveSelf)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// True for objects that are part of a prefab (an asset): they never wake or update.
+        /// </summary>
+        internal bool IsAsset
+        {
+            get
+            {
+                for (Transform t = m_Transform; t != null; t = t.m_Parent)
+                {
+                    if (t.m_GameObject.m_Prefab)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (m_ActiveSelf == value)
+            {
+                return;
+            }
+            m_ActiveSelf = value;
+            Engine.RefreshTree(this);
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return this.tag == tag;
+        }
+
+        // ---- components ----
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                if (componentType == typeof(RectTransform))
+                {
+                    EnsureRectTransform();
+                }
+                return m_Transform;
+            }
+            Component c = CreateComponent(componentType);
+            Engine.Attach(this, c, true);
+            return c;
+        }
+
+        internal Component CreateComponent(Type componentType)
+        {
+            Component c = (Component)Activator.CreateInstance(componentType, true);
+            if (c.NeedsRectTransform)
+            {
+                EnsureRectTransform();
+            }
+            return c;
+        }
+
+        /// <summary>
+        /// Swaps the plain Transform for a RectTransform (as Unity does when a UI component is
+        /// added). A Transform reference taken before the swap is stale afterwards.
+        /// </summary>
+        internal void EnsureRectTransform()
+        {
+            if (m_Transform is RectTransform)
+            {
+                return;
+            }
+            Transform old = m_Transform;
+            RectTransform rt = new RectTransform();
+            rt.m_GameObject = this;
+            rt.m_LocalPosition = old.m_LocalPosition;
+            rt.m_LocalRotation = old.m_LocalRotation;
+            rt.m_LocalScale = old.m_LocalScale;
+            rt.m_Parent = old.m_Parent;
+            if (old.m_Parent != null)
+            {
+                List<Transform> siblings = old.m_Parent.m_Children;
+                siblings[siblings.IndexOf(old)] = rt;
+            }
+            rt.m_Children.AddRange(old.m_Children);
+            foreach (Transform child in rt.m_Children)
+            {
+                child.m_Parent = rt;
+            }
+            old.m_Children.Clear();
+            old.m_Parent = null;
+            old.m_Destroyed = true;
+            m_Components[0] = rt;
+            m_Transform = rt;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && c is T t)
+                {
+                    return t;
+                }
+            }
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && type.IsInstanceOfType(c))
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && c is T t)
+                {
+                    found.Add(t);
+                }
+            }
+            return found.ToArray();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            List<T> found = new List<T>();
+            CollectInChildren(this, includeInactive, found);
+            return found.ToArray();
+        }
+
+        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> found)
+        {
+            if (!includeInactive && !go.activeInHierarchy)
+            {
+                return;
+            }
+            found.AddRange(go.GetComponents<T>());
+            foreach (Transform child in go.m_Transform.m_Children)
+            {
+                CollectInChildren(child.m_GameObject, includeInactive, found);
+            }
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                T found = t.m_GameObject.GetComponent<T>();
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return default(T);
+        }
+
+        /// <summary>
+        /// Calls the named method (any access level, 0 or 1 parameter) on every MonoBehaviour of
+        /// this object. Nothing happens on an inactive object or when no component has the method.
+        /// </summary>
+        public void SendMessage(string methodName, object value = null)
+        {
+            if (!activeInHierarchy)
+            {
+                return;
+            }
+            Engine.SendToComponents(this, methodName, value);
+        }
+
+        // ---- Find ----
+
+        /// <summary>
+        /// Finds a live object by name (active objects first, then inactive ones), or by a path
+        /// "Root/Child/..." (the root by its name, the rest through Transform.Find).
+        /// </summary>
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return null;
+            }
+            string trimmed = name.TrimStart('/');
+            int slash = trimmed.IndexOf('/');
+            if (slash >= 0)
+            {
+                string first = trimmed.Substring(0, slash);
+                string rest = trimmed.Substring(slash + 1);
+                foreach (bool activeOnly in new[] { true, false })
+                {
+                    foreach (GameObject go in Engine.LiveObjects())
+                    {
+                        if (go.m_Transform.m_Parent == null && go.m_Name == first && (!activeOnly || go.activeInHierarchy))
+                        {
+                            Transform found = go.m_Transform.Find(rest);
+                            if (found != null)
+                            {
+                                return found.gameObject;
+                            }
+                        }
+                    }
+                }
+                return null;
+            }
+            // Active before inactive, roots before children.
+            GameObject best = null;
+            int bestRank = int.MaxValue;
+            foreach (GameObject go in Engine.LiveObjects())
+            {
+                if (go.m_Name == trimmed)
+                {
+                    int rank = (go.activeInHierarchy ? 0 : 2) + (go.m_Transform.m_Parent == null ? 0 : 1);
+                    if (rank < bestRank)
+                    {
+                        best = go;
+                        bestRank = rank;
+                    }
+                }
+            }
+            return best;
+        }
+    }
+}

@@ -1,0 +1,191 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Issue 4: the board. Balls and taps hit squares, the splash and its cooldown, levels, ball
+// level-ups and the prestige restart, on the real scene.
+public class WorldTests : IDisposable
+{
+    private readonly string m_DataPath = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid().ToString("N"));
+
+    private WorldRoot World => GameMain.worldRoot;
+    private UserData Data => UserData.instance;
+
+    public WorldTests()
+    {
+        Directory.CreateDirectory(m_DataPath);
+        PlayerHost.Start(m_DataPath);
+        // Let the squares finish their birth animation (full size) before anything hits them.
+        PlayerHost.Run("frames 30");
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(m_DataPath, true);
+    }
+
+    private BallBody BuyBall(int index)
+    {
+        Data.gold = 999;
+        Data.goldIndex = 3;
+        GameMain.uiMain.GetBallPanel().BallOnClick(index);
+        Engine.Frame();
+        return World._CurrentBallList[index];
+    }
+
+    // The free space right of square 3 (left column), where a ball touches nothing.
+    private Vector3 Launch => World._squareParent[3].transform.parent.position + new Vector3(0.9f, 0.05f, 0);
+
+    // Sends the ball from there at square 3 and runs frames until the square has been hit.
+    private BlockBody FlyAtSquare(BallParent ball)
+    {
+        BlockBody target = World._squareParent[3];
+        float hp = target._CurrentHP;
+        ball.transform.position = Launch;
+        ball._RigidBody.velocity = new Vector2(-ball._Force, 0.4f);
+        for (int i = 0; i < 30 && target._CurrentHP == hp; i++)
+        {
+            Engine.Frame();
+        }
+        return target;
+    }
+
+    [Fact]
+    public void BallHitTakesItsDamageOffTheSquareAndAddsItToTheGold()
+    {
+        BallBody ball = BuyBall(1);
+        Assert.Equal(1f, ball._Damage);
+        float gold = GameMain.instance._CurrentGold;
+
+        BlockBody square = FlyAtSquare(ball);
+
+        Assert.Equal(4f, square._CurrentHP);
+        Assert.Equal(gold + 1f, GameMain.instance._CurrentGold);
+        Assert.Equal(1f, World._CurrentHitDamage);
+    }
+
+    [Fact]
+    public void BigBallSplashesSquaresWithinItsRadiusOnly()
+    {
+        BigBallBody big = UnityEngine.Object.Instantiate(GameMain.instance._BigBallBody, Launch, Quaternion.identity);
+        big._Damage = 50;
+        big.SetBallSize(GameResInfo.instance.BigBallBodyData[0].size);
+        Engine.Frame();
+        BlockBody struck = FlyAtSquare(big);
+        Assert.True(struck._IsDie);
+
+        int inside = 0;
+        int outside = 0;
+        foreach (BlockBody square in World._squareParent)
+        {
+            float distance = Vector2.Distance(big.transform.position, square.transform.parent.position);
+            if (square == struck || Mathf.Abs(distance - big.Radius) < 0.2f)
+            {
+                continue;
+            }
+            if (distance < big.Radius)
+            {
+                inside++;
+                Assert.True(square._CurrentHP < 5f);
+            }
+            else
+            {
+                outside++;
+                Assert.Equal(5f, square._CurrentHP);
+            }
+        }
+        Assert.True(inside > 0 && outside > 0);
+    }
+
+    [Fact]
+    public void SplashCooldownIgnoresSplashesFor02Seconds()
+    {
+        BlockBody square = World._squareParent[5];
+        square.TirggerCastAge(2, 0, 2f, 0f);
+        Assert.Equal(3f, square._CurrentHP);
+        Assert.True(square.HitDelay.HasTarget());
+
+        square.TirggerCastAge(2, 0, 2f, 0f);
+        Assert.Equal(3f, square._CurrentHP);
+
+        PlayerHost.Run("wait 0.25");
+        Assert.False(square.HitDelay.HasTarget());
+        square.TirggerCastAge(2, 0, 2f, 0f);
+        Assert.Equal(1f, square._CurrentHP);
+    }
+
+    [Fact]
+    public void TapHitsTheSquareWithTheFirstBallsDamage()
+    {
+        BlockBody square = World._squareParent[4];
+        int played = square.m_ClickHitEffect.PlayCount;
+
+        PlayerHost.Run("tap WorldRoot/Slot_4/Square");
+
+        Assert.Equal(5f - Data.currentBallDamage[1], square._CurrentHP);
+        Assert.Equal(played + 1, square.m_ClickHitEffect.PlayCount);
+        Assert.False(square.m_IsClickHit);
+    }
+
+    [Fact]
+    public void LevelGoesUpOnlyWhenEverySquareIsDead()
+    {
+        Assert.Equal(1, Data.level);
+        for (int i = 1; i < World._squareParent.Count; i++)
+        {
+            World._squareParent[i].HitCast(999, 3);
+        }
+        World.CheckLevel();
+        Assert.Equal(1, Data.level);
+
+        World._squareParent[0].HitCast(999, 3);
+        World.CheckLevel();
+
+        Assert.Equal(2, Data.level);
+        Assert.Equal(0f, World._CurrentHitDamage);
+        foreach (BlockBody square in World._squareParent)
+        {
+            Assert.True(square.gameObject.activeSelf);
+            Assert.False(square._IsDie);
+            Assert.True(square._CurrentHP > 5f);
+        }
+    }
+
+    [Fact]
+    public void BallLevelUpWritesTheGrownStatsBack()
+    {
+        BallBody ball = BuyBall(2);
+        float damage = Data.currentBallDamage[2];
+        float cost = Data.currentBallCost[2];
+
+        World.BallLevelUp(2);
+
+        Assert.Equal(2, Data.currentBallLevel[2]);
+        Assert.Equal(damage * 1.07f, Data.currentBallDamage[2], 3);
+        Assert.Equal(cost * 1.1f, Data.currentBallCost[2], 3);
+        Assert.Equal(ball._Damage, Data.currentBallDamage[2]);
+    }
+
+    [Fact]
+    public void NewGameSendsTheBallsAwayAndStartsAtLevelOne()
+    {
+        BallBody ball = BuyBall(1);
+        foreach (BlockBody square in World._squareParent)
+        {
+            square.HitCast(999, 3);
+        }
+        World.CheckLevel();
+        World._squareParent[2].HitCast(3, 0);
+        Assert.Equal(2, Data.level);
+
+        GameMain.uiMain.GetBigBallPanel().CreateNewGame();
+
+        Assert.True(ball.m_NewGameEffect);
+        Assert.All(World._CurrentBallList, b => Assert.True(b == null));
+        Assert.Equal(1, Data.level);
+        Assert.All(World._squareParent, s => Assert.Equal(5f, s._CurrentHP));
+        PlayerHost.Run("wait 10");
+        Assert.True(ball == null);
+    }
+}
