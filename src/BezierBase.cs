@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class BezierBase : MonoBehaviour
 {
-    public float m_MinDuration = 0.6f;
-    public float m_MaxDuration = 1f;
-    public float m_Spread = 2f;
+    private const float MIN_DURATION = 0.6f;
+    private const float MAX_DURATION = 1f;
+    private const float SPREAD = 2f;
 
     private Vector3 m_StartPos;
     private Vector3 m_ControlPos;
@@ -24,10 +24,10 @@ public class BezierBase : MonoBehaviour
     {
         m_StartPos = from;
         m_EndPos = to;
-        m_ControlPos = (from + to) * 0.5f + new Vector3(Random.Range(-m_Spread, m_Spread), Random.Range(-m_Spread, m_Spread), 0);
+        m_ControlPos = (from + to) * 0.5f + new Vector3(Random.Range(-SPREAD, SPREAD), Random.Range(-SPREAD, SPREAD), 0);
         transform.position = from;
 
-        m_Timer.SetTarget(Random.Range(m_MinDuration, m_MaxDuration));
+        m_Timer.SetTarget(Random.Range(MIN_DURATION, MAX_DURATION));
         m_Timer.Start();
         m_IsMove = true;
     }

@@ -7,15 +7,15 @@ using UnityEngine;
 /// </summary>
 public static class GamePersist
 {
-    public const string SaveFolder = "Save";
-    public const string SaveFileName = "UserData.json";
+    private const string SaveFolder = "Save";
+    private const string SaveFileName = "UserData.json";
 
     private static string m_SavePath;
 
     /// <summary>
     /// Full path of the save file, set by Init.
     /// </summary>
-    public static string SavePath
+    private static string SavePath
     {
         get
         {

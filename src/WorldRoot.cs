@@ -32,8 +32,8 @@ public class WorldRoot : MonoBehaviour
     public int totalDamageIndex;
 
     // Every tenth level has the boss, with ten times a square's HP.
-    public int m_BossLevelStep = 10;
-    public float m_BossHPMultiple = 10f;
+    private const int BOSS_LEVEL_STEP = 10;
+    private const float BOSS_HP_MULTIPLE = 10f;
 
     private UserData userdata;
 
@@ -179,7 +179,7 @@ public class WorldRoot : MonoBehaviour
 
     private bool HasBoss(int level)
     {
-        return m_BossBlock != null && level % m_BossLevelStep == 0;
+        return m_BossBlock != null && level % BOSS_LEVEL_STEP == 0;
     }
 
     /// <summary>
@@ -213,7 +213,7 @@ public class WorldRoot : MonoBehaviour
         if (HasBoss(userdata.level))
         {
             int index;
-            float hp = BlockParent.GetLevelHP(userdata.level, out index) * m_BossHPMultiple;
+            float hp = BlockParent.GetLevelHP(userdata.level, out index) * BOSS_HP_MULTIPLE;
             userdata.m_BossHPIndex = MathfExpand.GetIndex(hp, index);
             userdata.m_BossHP = MathfExpand.AsFloat(hp);
 

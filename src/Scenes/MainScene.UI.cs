@@ -17,7 +17,7 @@ public static partial class MainScene
         UIMain ui = canvasRect.gameObject.AddComponent<UIMain>();
         Transform root = canvasRect;
 
-        // Coins fly to the top panel, balls leave through the screen centre (the world origin).
+        // Balls leaving the board at a prestige shrink into the screen centre (the world origin).
         ui._CenterPanelBody = UI(root, "CenterPanel");
         ui._ScreenCenter = UI(ui._CenterPanelBody, "ScreenCenter");
 
@@ -72,8 +72,6 @@ public static partial class MainScene
         ui._GoldTipsText = Label(top, "GoldTipsText", false);
         ui._LevelText = Label(top, "LevelText");
         ui._LevelSlider = UI<Slider>(top, "LevelSlider");
-        ui._LevelSlider.minValue = 0;
-        ui._LevelSlider.maxValue = 1;
 
         ui._CollectButton = NewButton(top, "CollectButton");
         ui._CollectButText = Label(ui._CollectButton.transform, "Text");
@@ -87,7 +85,7 @@ public static partial class MainScene
     static void BuildBottomPanel(UIMain ui, Transform root)
     {
         RectTransform bottom = UI(root, "BottomPanel");
-        bottom.sizeDelta = new Vector2(1020, 600);
+        bottom.sizeDelta = new Vector2(1020, 0);
         ui._BottomPanelBody = bottom;
         UI(bottom, "Content");
 

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -11,11 +10,16 @@ public static class PlayerHost
 {
     const string HELP =
         "frames N | wait SECONDS | click PATH | select PATH VALUE | down PATH | up PATH | tap PATH\n" +
-        "send OBJECT METHOD MESSAGE | pause | resume | focus | quit | show PATH | list PATH | help";
+        "send OBJECT METHOD MESSAGE | pause | resume | focus | quit | show PATH | list PATH | help\n" +
+        "PATH: Root/Child/...; NAME[i] is the i-th child of that name, as list prints it";
+
+    // The commands that stand for the touch screen, the clock's pauses and Android; a frame
+    // follows each.
+    static readonly HashSet<string> INPUT = new HashSet<string> { "pause", "resume", "focus", "quit", "send", "click", "select", "down", "up", "tap" };
 
     /// <summary>
     /// A fresh game: the engine forgets everything, the game's singletons are cleared, the scene
-    /// loads and one frame runs so that every Start has been called.
+    /// loads and one frame runs, so every Start has been called.
     /// </summary>
     public static void Start(string dataPath = null)
     {
@@ -36,7 +40,8 @@ public static class PlayerHost
     }
 
     /// <summary>
-    /// Runs one command line and returns what it shows (empty when it shows nothing).
+    /// Runs one command line and returns what it shows (empty when it shows nothing). Input
+    /// commands are followed by one frame.
     /// </summary>
     public static string Run(string commandLine)
     {
@@ -61,6 +66,10 @@ public static class PlayerHost
                 case "list":
                     return List(rest);
             }
+            if (!INPUT.Contains(words[0]))
+            {
+                return "unknown command: " + words[0] + " (try help)";
+            }
             string shown = Act(words[0], rest);
             Engine.Frame();
             return shown;
@@ -84,19 +93,17 @@ public static class PlayerHost
         return "";
     }
 
-    /// <summary>
-    /// The commands that stand for the touch screen and Android; a frame follows each.
-    /// </summary>
     static string Act(string command, string rest)
     {
         switch (command)
         {
             case "pause":
-                Engine.Broadcast("OnApplicationPause", true);
-                return "";
             case "resume":
-                Engine.Broadcast("OnApplicationPause", false);
-                Engine.Broadcast("OnApplicationFocus", true);
+                Engine.Broadcast("OnApplicationPause", command == "pause");
+                if (command == "resume")
+                {
+                    Engine.Broadcast("OnApplicationFocus", true);
+                }
                 return "";
             case "focus":
                 Engine.Broadcast("OnApplicationFocus", true);
@@ -105,94 +112,83 @@ public static class PlayerHost
                 Engine.Broadcast("OnApplicationQuit");
                 return "";
             case "send":
+                // UnitySendMessage(object, method, message): the message may hold spaces.
                 string[] parts = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-                if (parts.Length < 2)
+                GameObject receiver = parts.Length > 1 ? GameObject.Find(parts[0]) : null;
+                if (receiver == null)
                 {
-                    return "usage: send OBJECT METHOD MESSAGE";
+                    return parts.Length > 1 ? "no object " + parts[0] : "usage: send OBJECT METHOD MESSAGE";
                 }
-                GameObject target = GameObject.Find(parts[0]);
-                if (target == null)
-                {
-                    return "no object " + parts[0];
-                }
-                target.SendMessage(parts[1], parts.Length > 2 ? parts[2] : "");
+                receiver.SendMessage(parts[1], parts.Length > 2 ? parts[2] : "");
                 return "";
         }
 
-        if (command != "click" && command != "select" && command != "down" && command != "up" && command != "tap")
-        {
-            return "unknown command: " + command + " (try help)";
-        }
         string path = rest;
-        string value = null;
-        if (command == "select")
+        string value = "";
+        if (command == "select" && rest.LastIndexOf(' ') > 0)
         {
-            int space = rest.LastIndexOf(' ');
-            path = space < 0 ? rest : rest.Substring(0, space);
-            value = space < 0 ? "" : rest.Substring(space + 1);
+            path = rest.Substring(0, rest.LastIndexOf(' '));
+            value = rest.Substring(rest.LastIndexOf(' ') + 1);
         }
         GameObject go = FindPath(path);
-        if (go == null)
+        if (go == null || !go.activeInHierarchy)
         {
-            return "no object " + path;
+            return go == null ? "no object " + path : path + " is not active";
         }
-        if (!go.activeInHierarchy)
-        {
-            return path + " is not active";
-        }
+        Button button = go.GetComponent<Button>();
+        Toggle toggle = go.GetComponent<Toggle>();
         switch (command)
         {
             case "click":
-                Button button = go.GetComponent<Button>();
-                Toggle toggle = go.GetComponent<Toggle>();
+                if (button == null && toggle == null)
+                {
+                    return path + " has no Button or Toggle";
+                }
+                if (!go.GetComponent<Selectable>().interactable)
+                {
+                    return path + " is not interactable";
+                }
                 if (button != null)
                 {
-                    if (!button.interactable)
-                    {
-                        return path + " is not interactable";
-                    }
                     button.onClick.Invoke();
-                    return "";
                 }
-                if (toggle != null)
+                else
                 {
                     toggle.isOn = true;
-                    return "";
                 }
-                return path + " has no Button or Toggle";
+                return "";
             case "select":
                 Dropdown dropdown = go.GetComponent<Dropdown>();
-                if (dropdown == null)
+                if (dropdown != null)
                 {
-                    return path + " has no Dropdown";
+                    dropdown.value = int.Parse(value);
                 }
-                dropdown.value = int.Parse(value);
-                return "";
+                return dropdown != null ? "" : path + " has no Dropdown";
             case "tap":
                 go.SendMessage("OnMouseDown");
                 return "";
+            default:
+                EventTrigger trigger = go.GetComponent<EventTrigger>();
+                if (trigger == null)
+                {
+                    return path + " has no EventTrigger";
+                }
+                PointerEventData pointer = new PointerEventData(EventSystem.current);
+                if (command == "down")
+                {
+                    trigger.OnPointerDown(pointer);
+                }
+                else
+                {
+                    trigger.OnPointerUp(pointer);
+                }
+                return "";
         }
-        EventTrigger trigger = go.GetComponent<EventTrigger>();
-        if (trigger == null)
-        {
-            return path + " has no EventTrigger";
-        }
-        PointerEventData pointer = new PointerEventData(EventSystem.current);
-        if (command == "down")
-        {
-            trigger.OnPointerDown(pointer);
-        }
-        else
-        {
-            trigger.OnPointerUp(pointer);
-        }
-        return "";
     }
 
     /// <summary>
     /// A hierarchy path from a root ("Canvas/TopPanel/CollectButton"); inactive objects count.
-    /// Rows made from one prefab share a name, so "NAME[i]" picks the i-th child of that name
-    /// (from 0), as `list` prints them.
+    /// Rows made from one prefab share a name, so "NAME[i]" is the i-th child of that name.
     /// </summary>
     static GameObject FindPath(string path)
     {
@@ -227,38 +223,27 @@ public static class PlayerHost
         {
             return "no object " + path;
         }
-        StringBuilder line = new StringBuilder(path + ":");
-        line.Append(go.activeInHierarchy ? " active" : go.activeSelf ? " active (parent inactive)" : " inactive");
+        string line = path + ": " + (go.activeInHierarchy ? "active" : go.activeSelf ? "active (parent inactive)" : "inactive");
         Text text = go.GetComponent<Text>();
         TextMesh mesh = go.GetComponent<TextMesh>();
         if (text != null || mesh != null)
         {
-            string shown = text != null ? text.text : mesh.text;
-            line.Append(" text=\"" + (shown ?? "").Replace("\n", "\\n") + "\"");
+            line += " text=\"" + ((text != null ? text.text : mesh.text) ?? "").Replace("\n", "\\n") + "\"";
         }
         Slider slider = go.GetComponent<Slider>();
-        if (slider != null)
-        {
-            line.Append(" value=" + slider.value.ToString("0.###", CultureInfo.InvariantCulture));
-        }
         Dropdown dropdown = go.GetComponent<Dropdown>();
-        if (dropdown != null)
-        {
-            line.Append(" value=" + dropdown.value);
-        }
         Toggle toggle = go.GetComponent<Toggle>();
-        if (toggle != null)
-        {
-            line.Append(" isOn=" + toggle.isOn);
-        }
-        Button button = go.GetComponent<Button>();
-        if (button != null || toggle != null)
-        {
-            line.Append(" interactable=" + (button != null ? button.interactable : toggle.interactable));
-        }
-        return line.ToString();
+        Selectable selectable = go.GetComponent<Selectable>();
+        line += slider != null ? " value=" + slider.value.ToString("0.###", CultureInfo.InvariantCulture) : "";
+        line += dropdown != null ? " value=" + dropdown.value : "";
+        line += toggle != null ? " isOn=" + toggle.isOn : "";
+        line += selectable != null ? " interactable=" + selectable.interactable : "";
+        return line;
     }
 
+    /// <summary>
+    /// The children, each as the path segment that finds it.
+    /// </summary>
     static string List(string path)
     {
         GameObject go = FindPath(path);
@@ -268,18 +253,17 @@ public static class PlayerHost
         }
         Transform parent = go.transform;
         List<string> lines = new List<string> { path + ": " + parent.childCount + " children" };
+        Dictionary<string, int> total = new Dictionary<string, int>();
         Dictionary<string, int> seen = new Dictionary<string, int>();
-        for (int i = 0; i < parent.childCount; i++)
+        foreach (Transform child in parent)
         {
-            GameObject child = parent.GetChild(i).gameObject;
-            int count = 0;
-            for (int j = 0; j < parent.childCount; j++)
-            {
-                count += parent.GetChild(j).name == child.name ? 1 : 0;
-            }
-            seen.TryGetValue(child.name, out int index);
+            total[child.name] = total.GetValueOrDefault(child.name) + 1;
+        }
+        foreach (Transform child in parent)
+        {
+            int index = seen.GetValueOrDefault(child.name);
             seen[child.name] = index + 1;
-            lines.Add("  " + child.name + (count > 1 ? "[" + index + "]" : "") + (child.activeSelf ? "" : " (inactive)"));
+            lines.Add("  " + child.name + (total[child.name] > 1 ? "[" + index + "]" : "") + (child.gameObject.activeSelf ? "" : " (inactive)"));
         }
         return string.Join("\n", lines);
     }

@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         /// <summary>
         /// Every Call as "METHOD ARG1 ARG2 ..." (what is printed after "android: "), in order.
@@ -40,10 +40,6 @@ namespace UnityEngine
                 return (T)(object)new AndroidJavaObject(m_ClassName + "." + fieldName);
             }
             return default(T);
-        }
-
-        public void Dispose()
-        {
         }
     }
 

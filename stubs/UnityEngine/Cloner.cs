@@ -80,11 +80,7 @@ namespace UnityEngine
             if (source.m_Transform is RectTransform srcRect)
             {
                 clone.EnsureRectTransform();
-                RectTransform rect = (RectTransform)clone.m_Transform;
-                rect.m_SizeDelta = srcRect.m_SizeDelta;
-                rect.m_AnchorMin = srcRect.m_AnchorMin;
-                rect.m_AnchorMax = srcRect.m_AnchorMax;
-                rect.m_Pivot = srcRect.m_Pivot;
+                ((RectTransform)clone.m_Transform).m_SizeDelta = srcRect.m_SizeDelta;
             }
             clone.m_ActiveSelf = source.m_ActiveSelf;
             clone.tag = source.tag;

@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Component, Behaviour and MonoBehaviour: the component side of the object model.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,15 +11,8 @@ namespace UnityEngine
         internal bool m_EnableCalled;
         internal bool m_Started;
 
-        public GameObject gameObject
-        {
-            get { return m_GameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return m_GameObject != null ? m_GameObject.m_Transform : null; }
-        }
+        public GameObject gameObject => m_GameObject;
+        public Transform transform => m_GameObject != null ? m_GameObject.m_Transform : null;
 
         public override string name
         {
@@ -31,10 +23,7 @@ namespace UnityEngine
                 {
                     m_GameObject.name = value;
                 }
-                else
-                {
-                    m_Name = value;
-                }
+                m_Name = value;
             }
         }
 
@@ -47,10 +36,7 @@ namespace UnityEngine
         /// <summary>
         /// UI parts need a RectTransform; adding one swaps the object's Transform.
         /// </summary>
-        internal virtual bool NeedsRectTransform
-        {
-            get { return false; }
-        }
+        internal virtual bool NeedsRectTransform => false;
 
         /// <summary>
         /// Called on a fresh clone after Instantiate copied its fields.
@@ -59,40 +45,11 @@ namespace UnityEngine
         {
         }
 
-        public bool CompareTag(string tag)
-        {
-            return m_GameObject.CompareTag(tag);
-        }
-
-        public T GetComponent<T>()
-        {
-            return m_GameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_GameObject.GetComponentInParent<T>();
-        }
+        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
+        public T GetComponent<T>() => m_GameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
+        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
 
         public void SendMessage(string methodName, object value = null)
         {
@@ -121,11 +78,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
-        }
     }
 
     /// <summary>
@@ -134,9 +86,5 @@ namespace UnityEngine
     /// </summary>
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
         internal static readonly List<Rigidbody2D> s_Bodies = new List<Rigidbody2D>();
         internal static readonly List<Collider2D> s_Colliders = new List<Collider2D>();
         static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> s_LifecycleCache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> s_LifecycleCache = new Dictionary<(Type, string), MethodInfo>();
         static bool s_Loading;
         static double s_FixedAccumulator;
 
@@ -21,18 +21,15 @@ namespace UnityEngine
 
         /// <summary>
         /// Forgets every object (they compare equal to null afterwards), prefab and registered
-        /// resource; Time, Screen, Input, Application records and Android calls go back to their
-        /// defaults. Game statics are left alone.
+        /// resource; Time, Screen, Input, Random's seed, Application records and Android calls go
+        /// back to their defaults. Game statics are left alone.
         /// </summary>
         public static void Reset()
         {
             foreach (GameObject go in s_Objects)
             {
                 go.m_Destroyed = true;
-                foreach (Component c in go.m_Components)
-                {
-                    c.m_Destroyed = true;
-                }
+                go.m_Components.ForEach(c => c.m_Destroyed = true);
             }
             s_Objects.Clear();
             s_Behaviours.Clear();
@@ -79,45 +76,33 @@ namespace UnityEngine
         /// </summary>
         public static void MakePrefab(GameObject root)
         {
-            MarkPrefab(root);
-        }
-
-        static void MarkPrefab(GameObject go)
-        {
-            go.m_Prefab = true;
-            foreach (Component c in go.m_Components)
+            root.m_Prefab = true;
+            root.m_Components.ForEach(c => c.m_EnableCalled = false);
+            foreach (Transform child in root.m_Transform.m_Children)
             {
-                c.m_EnableCalled = false;
-            }
-            foreach (Transform child in go.m_Transform.m_Children)
-            {
-                MarkPrefab(child.m_GameObject);
+                MakePrefab(child.m_GameObject);
             }
         }
 
         /// <summary>
-        /// One frame: time advances by 1/60 s × timeScale; pending Starts; FixedUpdate and a
-        /// physics step per fixed step due; Starts again; Update; LateUpdate; destroys due.
+        /// One frame: time advances by 1/60 s × timeScale; pending Starts (in the order first
+        /// enabled); FixedUpdate and a physics step per fixed step due (none at timeScale 0);
+        /// Starts again; Update; LateUpdate; then the destroys due.
         /// </summary>
         public static void Frame()
         {
             Time.BeginFrame();
             RunStarts();
             s_FixedAccumulator += Time.deltaTime;
-            int steps = 0;
-            while (s_FixedAccumulator >= Time.fixedDeltaTime * 0.999 && Time.fixedDeltaTime > 0f)
+            for (int steps = 0; s_FixedAccumulator >= Time.fixedDeltaTime * 0.999 && steps < 20; steps++)
             {
                 s_FixedAccumulator -= Time.fixedDeltaTime;
-                if (++steps > 20)
-                {
-                    s_FixedAccumulator = 0;
-                    break;
-                }
                 Time.s_InFixedStep = true;
                 RunPhase("FixedUpdate");
                 Physics2DWorld.Step(Time.fixedDeltaTime);
                 Time.s_InFixedStep = false;
             }
+            s_FixedAccumulator = Math.Min(s_FixedAccumulator, Time.fixedDeltaTime);
             RunStarts();
             RunPhase("Update");
             RunPhase("LateUpdate");
@@ -133,11 +118,7 @@ namespace UnityEngine
             {
                 if (mb.m_EnableCalled && !mb.m_Destroyed)
                 {
-                    MethodInfo m = FindMessage(mb.GetType(), method, arg);
-                    if (m != null)
-                    {
-                        Call(mb, m, arg);
-                    }
+                    Send(mb, method, arg);
                 }
             }
         }
@@ -151,13 +132,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> LiveObjects()
         {
-            foreach (GameObject go in s_Objects.ToArray())
-            {
-                if (!go.m_Destroyed && !go.IsAsset)
-                {
-                    yield return go;
-                }
-            }
+            return s_Objects.FindAll(go => !go.m_Destroyed && !go.IsAsset);
         }
 
         internal static void Attach(GameObject go, Component c, bool wake)
@@ -182,10 +157,7 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsLive(GameObject go)
-        {
-            return !s_Loading && go != null && !go.m_Destroyed && !go.IsAsset;
-        }
+        internal static bool IsLive(GameObject go) => !s_Loading && go != null && !go.m_Destroyed && !go.IsAsset;
 
         // ---- lifecycle ----
 
@@ -211,6 +183,10 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Awake the first time the object is active in the hierarchy; OnEnable/OnDisable when
+        /// "active and enabled" changes.
+        /// </summary>
         internal static void RefreshBehaviour(MonoBehaviour mb)
         {
             GameObject go = mb.m_GameObject;
@@ -227,7 +203,7 @@ namespace UnityEngine
                     return;
                 }
             }
-            bool shouldBeEnabled = mb.enabled && go.activeInHierarchy && mb.m_Awoken && !go.m_Destroyed;
+            bool shouldBeEnabled = mb.enabled && mb.m_Awoken && !go.m_Destroyed && go.activeInHierarchy;
             if (shouldBeEnabled && !mb.m_EnableCalled)
             {
                 mb.m_EnableCalled = true;
@@ -252,45 +228,39 @@ namespace UnityEngine
         {
             for (int i = 0; i < s_StartQueue.Count; i++)
             {
-                MonoBehaviour mb = s_StartQueue[i];
-                if (mb.m_EnableCalled && !mb.m_Started && !mb.m_Destroyed)
-                {
-                    mb.m_Started = true;
-                    CallLifecycle(mb, "Start");
-                }
+                StartIfDue(s_StartQueue[i]);
             }
             s_StartQueue.RemoveAll(mb => mb.m_Started || mb.m_Destroyed);
+        }
+
+        static void StartIfDue(MonoBehaviour mb)
+        {
+            if (mb.m_EnableCalled && !mb.m_Started && !mb.m_Destroyed)
+            {
+                mb.m_Started = true;
+                CallLifecycle(mb, "Start");
+            }
         }
 
         static void RunPhase(string phase)
         {
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
             {
-                if (!mb.m_EnableCalled || mb.m_Destroyed)
+                StartIfDue(mb);
+                if (mb.m_EnableCalled && !mb.m_Destroyed)
                 {
-                    continue;
+                    CallLifecycle(mb, phase);
                 }
-                if (!mb.m_Started)
-                {
-                    mb.m_Started = true;
-                    CallLifecycle(mb, "Start");
-                    if (!mb.m_EnableCalled || mb.m_Destroyed)
-                    {
-                        continue;
-                    }
-                }
-                CallLifecycle(mb, phase);
             }
         }
 
         static void CallLifecycle(MonoBehaviour mb, string name)
         {
-            Type type = mb.GetType();
-            string key = type.AssemblyQualifiedName + ":" + name;
+            (Type, string) key = (mb.GetType(), name);
             MethodInfo method;
             if (!s_LifecycleCache.TryGetValue(key, out method))
             {
-                method = FindMethod(type, name, m => m.GetParameters().Length == 0);
+                method = FindMethod(key.Item1, name, m => m.GetParameters().Length == 0);
                 s_LifecycleCache[key] = method;
             }
             if (method != null)
@@ -302,25 +272,25 @@ namespace UnityEngine
         // ---- messages ----
 
         /// <summary>
-        /// The most derived method of that name (any access level) that takes no argument or the
-        /// given one.
+        /// Calls the most derived method of that name (any access level) that takes no argument
+        /// or the given one; nothing when there is none.
         /// </summary>
-        internal static MethodInfo FindMessage(Type type, string name, object arg)
+        static void Send(MonoBehaviour mb, string name, object arg)
         {
-            return FindMethod(type, name, m =>
+            MethodInfo method = FindMethod(mb.GetType(), name, m =>
             {
                 ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length == 0)
-                {
-                    return true;
-                }
-                return ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg));
+                return ps.Length == 0 || (ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg)));
             });
+            if (method != null)
+            {
+                Call(mb, method, arg);
+            }
         }
 
         static MethodInfo FindMethod(Type type, string name, Func<MethodInfo, bool> accept)
         {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -339,17 +309,14 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb && !mb.m_Destroyed)
                 {
-                    MethodInfo m = FindMessage(mb.GetType(), method, arg);
-                    if (m != null)
-                    {
-                        Call(mb, m, arg);
-                    }
+                    Send(mb, method, arg);
                 }
             }
         }
 
         /// <summary>
-        /// Like Unity, an exception in a script message is logged and the loop goes on.
+        /// Like Unity, an exception in a script message is logged ("exception: ...") and the
+        /// loop goes on.
         /// </summary>
         static void Call(MonoBehaviour mb, MethodInfo method, object arg)
         {
@@ -367,107 +334,82 @@ namespace UnityEngine
 
         internal static void ScheduleDestroy(Object obj, float delay)
         {
-            if (Object.IsNull(obj))
+            if (!Object.IsNull(obj))
             {
-                return;
+                s_PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + Math.Max(0f, delay)));
             }
-            s_PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + Math.Max(0f, delay)));
         }
 
         static void ProcessDestroys()
         {
-            if (s_PendingDestroy.Count > 0)
-            {
-                float now = Time.time;
-                List<KeyValuePair<Object, float>> due = s_PendingDestroy.FindAll(p => p.Value <= now);
-                s_PendingDestroy.RemoveAll(p => p.Value <= now);
-                foreach (KeyValuePair<Object, float> p in due)
-                {
-                    DestroyNow(p.Key);
-                }
-            }
+            float now = Time.time;
+            List<KeyValuePair<Object, float>> due = s_PendingDestroy.FindAll(p => p.Value <= now);
+            s_PendingDestroy.RemoveAll(p => p.Value <= now);
+            due.ForEach(p => DestroyNow(p.Key));
             s_Objects.RemoveAll(go => go.m_Destroyed);
             s_Behaviours.RemoveAll(c => c.m_Destroyed);
             s_Bodies.RemoveAll(c => c.m_Destroyed);
             s_Colliders.RemoveAll(c => c.m_Destroyed);
         }
 
-        internal static void DestroyNow(Object obj)
+        /// <summary>
+        /// OnDisable for every part that was enabled, then OnDestroy for every awoken one; a
+        /// destroyed object leaves its parent.
+        /// </summary>
+        static void DestroyNow(Object obj)
         {
-            if (Object.IsNull(obj))
+            if (Object.IsNull(obj) || obj is Transform)
             {
                 return;
             }
-            if (obj is GameObject go)
+            GameObject go = obj as GameObject;
+            List<Component> parts = new List<Component>();
+            if (go != null)
             {
-                List<GameObject> tree = new List<GameObject>();
-                CollectTree(go, tree);
-                foreach (GameObject g in tree)
+                CollectTree(go, parts);
+            }
+            else if (obj is Component component)
+            {
+                parts.Add(component);
+            }
+            foreach (Component c in parts)
+            {
+                if (c is MonoBehaviour mb && mb.m_EnableCalled)
                 {
-                    foreach (Component c in g.m_Components.ToArray())
-                    {
-                        if (c is MonoBehaviour mb && mb.m_EnableCalled)
-                        {
-                            mb.m_EnableCalled = false;
-                            CallLifecycle(mb, "OnDisable");
-                        }
-                    }
-                }
-                foreach (GameObject g in tree)
-                {
-                    foreach (Component c in g.m_Components.ToArray())
-                    {
-                        if (c is MonoBehaviour mb && mb.m_Awoken && !mb.m_Destroyed)
-                        {
-                            CallLifecycle(mb, "OnDestroy");
-                        }
-                        c.m_Destroyed = true;
-                    }
-                    g.m_Destroyed = true;
-                }
-                if (go.m_Transform.m_Parent != null)
-                {
-                    go.m_Transform.m_Parent.m_Children.Remove(go.m_Transform);
-                    go.m_Transform.m_Parent = null;
+                    mb.m_EnableCalled = false;
+                    CallLifecycle(mb, "OnDisable");
                 }
             }
-            else if (obj is Component c)
+            foreach (Component c in parts)
             {
-                if (c is Transform)
+                if (c is MonoBehaviour mb && mb.m_Awoken && !mb.m_Destroyed)
                 {
-                    Debug.LogError("Destroying the transform component is not permitted; destroy the GameObject instead");
-                    return;
-                }
-                if (c is MonoBehaviour mb)
-                {
-                    if (mb.m_EnableCalled)
-                    {
-                        mb.m_EnableCalled = false;
-                        CallLifecycle(mb, "OnDisable");
-                    }
-                    if (mb.m_Awoken)
-                    {
-                        CallLifecycle(mb, "OnDestroy");
-                    }
+                    CallLifecycle(mb, "OnDestroy");
                 }
                 c.m_Destroyed = true;
-                if (c.m_GameObject != null)
+                if (go != null)
                 {
-                    c.m_GameObject.m_Components.Remove(c);
+                    c.m_GameObject.m_Destroyed = true;
+                }
+                else
+                {
+                    c.m_GameObject?.m_Components.Remove(c);
                 }
             }
-            else
+            obj.m_Destroyed = true;
+            if (go != null && go.m_Transform.m_Parent != null)
             {
-                obj.m_Destroyed = true;
+                go.m_Transform.m_Parent.m_Children.Remove(go.m_Transform);
+                go.m_Transform.m_Parent = null;
             }
         }
 
-        static void CollectTree(GameObject go, List<GameObject> tree)
+        static void CollectTree(GameObject go, List<Component> parts)
         {
-            tree.Add(go);
+            parts.AddRange(go.m_Components);
             foreach (Transform child in go.m_Transform.m_Children)
             {
-                CollectTree(child.m_GameObject, tree);
+                CollectTree(child.m_GameObject, parts);
             }
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.GameObject: name, tag, layer, active state, components, SendMessage, Find.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -35,52 +36,27 @@ namespace UnityEngine
             }
         }
 
-        public Transform transform
-        {
-            get { return m_Transform; }
-        }
+        public Transform transform => m_Transform;
+        public GameObject gameObject => this;
+        public bool activeSelf => m_ActiveSelf;
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
-        public bool activeSelf
-        {
-            get { return m_ActiveSelf; }
-        }
-
-        public bool activeInHierarchy
-        {
-            get
-            {
-                for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                {
-                    if (!t.m_GameObject.m_ActiveSelf)
-                    {
-                        return false;
-                    }
-                }
-                return true;
-            }
-        }
+        public bool activeInHierarchy => !AnyUp(g => !g.m_ActiveSelf);
 
         /// <summary>
         /// True for objects that are part of a prefab (an asset): they never wake or update.
         /// </summary>
-        internal bool IsAsset
+        internal bool IsAsset => AnyUp(g => g.m_Prefab);
+
+        bool AnyUp(Func<GameObject, bool> test)
         {
-            get
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
             {
-                for (Transform t = m_Transform; t != null; t = t.m_Parent)
+                if (test(t.m_GameObject))
                 {
-                    if (t.m_GameObject.m_Prefab)
-                    {
-                        return true;
-                    }
+                    return true;
                 }
-                return false;
             }
+            return false;
         }
 
         public void SetActive(bool value)
@@ -93,17 +69,11 @@ namespace UnityEngine
             Engine.RefreshTree(this);
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
+        public bool CompareTag(string tag) => this.tag == tag;
 
         // ---- components ----
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type componentType)
         {
@@ -176,58 +146,28 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && c is T t)
-                {
-                    found.Add(t);
-                }
-            }
-            return found.ToArray();
-        }
+        public Component GetComponent(Type type) => m_Components.Find(c => !c.m_Destroyed && type.IsInstanceOfType(c));
+        public T[] GetComponents<T>() => m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            CollectInChildren(this, includeInactive, found);
-            return found.ToArray();
-        }
-
-        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> found)
-        {
-            if (!includeInactive && !go.activeInHierarchy)
+            if (!includeInactive && !activeInHierarchy)
             {
-                return;
+                return default(T);
             }
-            found.AddRange(go.GetComponents<T>());
-            foreach (Transform child in go.m_Transform.m_Children)
+            T found = GetComponent<T>();
+            foreach (Transform child in m_Transform.m_Children)
             {
-                CollectInChildren(child.m_GameObject, includeInactive, found);
+                if (found != null)
+                {
+                    break;
+                }
+                found = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
             }
+            return found;
         }
 
-        public T GetComponentInParent<T>()
+        internal T GetComponentInParent<T>()
         {
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
             {
@@ -256,53 +196,25 @@ namespace UnityEngine
         // ---- Find ----
 
         /// <summary>
-        /// Finds a live object by name (active objects first, then inactive ones), or by a path
-        /// "Root/Child/..." (the root by its name, the rest through Transform.Find).
+        /// Finds a live object by name (active before inactive, roots before children), or by a
+        /// path "Root/Child/..." (a root by its name, the rest through Transform.Find).
         /// </summary>
         public static GameObject Find(string name)
         {
-            if (string.IsNullOrEmpty(name))
+            string[] parts = (name ?? "").Trim('/').Split('/', 2);
+            foreach (GameObject go in Engine.LiveObjects().OrderBy(g => (g.activeInHierarchy ? 0 : 2) + (g.m_Transform.m_Parent == null ? 0 : 1)))
             {
-                return null;
-            }
-            string trimmed = name.TrimStart('/');
-            int slash = trimmed.IndexOf('/');
-            if (slash >= 0)
-            {
-                string first = trimmed.Substring(0, slash);
-                string rest = trimmed.Substring(slash + 1);
-                foreach (bool activeOnly in new[] { true, false })
+                if (go.m_Name != parts[0] || (parts.Length > 1 && go.m_Transform.m_Parent != null))
                 {
-                    foreach (GameObject go in Engine.LiveObjects())
-                    {
-                        if (go.m_Transform.m_Parent == null && go.m_Name == first && (!activeOnly || go.activeInHierarchy))
-                        {
-                            Transform found = go.m_Transform.Find(rest);
-                            if (found != null)
-                            {
-                                return found.gameObject;
-                            }
-                        }
-                    }
+                    continue;
                 }
-                return null;
-            }
-            // Active before inactive, roots before children.
-            GameObject best = null;
-            int bestRank = int.MaxValue;
-            foreach (GameObject go in Engine.LiveObjects())
-            {
-                if (go.m_Name == trimmed)
+                Transform found = parts.Length > 1 ? go.m_Transform.Find(parts[1]) : go.m_Transform;
+                if (found != null)
                 {
-                    int rank = (go.activeInHierarchy ? 0 : 2) + (go.m_Transform.m_Parent == null ? 0 : 1);
-                    if (rank < bestRank)
-                    {
-                        best = go;
-                        bestRank = rank;
-                    }
+                    return found.m_GameObject;
                 }
             }
-            return best;
+            return null;
         }
     }
 }

@@ -1,6 +1,5 @@
-// Stand-in for Unity's UnityEngine.Object: names, "fake null" after Destroy, Instantiate, Destroy, DontDestroyOnLoad, FindObjectOfType.
+// Stand-in for Unity's UnityEngine.Object: names, "fake null" after Destroy, Instantiate, Destroy, DontDestroyOnLoad.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -18,30 +17,11 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
-        }
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+        public override bool Equals(object other) => ReferenceEquals(this, other);
+        public override int GetHashCode() => m_InstanceId;
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
-        public override bool Equals(object other)
-        {
-            return ReferenceEquals(this, other);
-        }
-
-        public override int GetHashCode()
-        {
-            return m_InstanceId;
-        }
-
-        internal static bool IsNull(Object o)
-        {
-            return ReferenceEquals(o, null) || o.m_Destroyed;
-        }
+        internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
 
         /// <summary>
         /// A destroyed object compares equal to null, as in Unity.
@@ -50,22 +30,11 @@ namespace UnityEngine
         {
             bool aNull = IsNull(a);
             bool bNull = IsNull(b);
-            if (aNull || bNull)
-            {
-                return aNull && bNull;
-            }
-            return ReferenceEquals(a, b);
+            return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
 
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
-
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
 
         internal Object ShallowCopy()
         {
@@ -74,59 +43,19 @@ namespace UnityEngine
             return copy;
         }
 
-        // ---- Instantiate ----
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, false, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
-        // ---- Destroy ----
+        // Instantiate: (original) keeps its world place at the root; (original, parent) keeps its
+        // local values under parent unless instantiateInWorldSpace; (original, position, rotation
+        // [, parent]) places the clone in world space.
+        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity);
+        public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, null, false, true, position, rotation);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Instantiate(original, parent, false, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         /// <summary>
         /// Destroys at the end of the current frame (or t seconds of game time later).
@@ -136,45 +65,8 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
-        }
-
-        // ---- Find ----
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject go in Engine.LiveObjects())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (go is T self)
-                {
-                    found.Add(self);
-                }
-                foreach (Component c in go.m_Components)
-                {
-                    if (!c.m_Destroyed && c is T t)
-                    {
-                        found.Add(t);
-                    }
-                }
-            }
-            return found.ToArray();
         }
     }
 }

@@ -8,29 +8,11 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public bool simulated = true;
-        public bool isKinematic;
-        public float gravityScale = 1f;
-        public float mass = 1f;
-        public float angularVelocity;
-
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-
-        /// <summary>
-        /// The Rigidbody2D on this object or an ancestor.
-        /// </summary>
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody2D>(); }
-        }
     }
 
     public class CircleCollider2D : Collider2D
@@ -48,9 +30,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get; internal set; }
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
-        public Vector2 relativeVelocity { get; internal set; }
     }
 
     /// <summary>
@@ -65,14 +44,7 @@ namespace UnityEngine
     {
         internal static void Step(float dt)
         {
-            List<Collider2D> statics = new List<Collider2D>();
-            foreach (Collider2D c in Engine.s_Colliders)
-            {
-                if (!c.m_Destroyed && c.attachedRigidbody == null && Engine.IsLive(c.gameObject))
-                {
-                    statics.Add(c);
-                }
-            }
+            List<Collider2D> statics = Engine.s_Colliders.FindAll(c => !c.m_Destroyed && Engine.IsLive(c.gameObject) && c.gameObject.GetComponentInParent<Rigidbody2D>() == null);
             foreach (Rigidbody2D body in Engine.s_Bodies.ToArray())
             {
                 if (body.m_Destroyed || !body.simulated || !Engine.IsLive(body.gameObject) || !body.gameObject.activeInHierarchy)
@@ -83,16 +55,8 @@ namespace UnityEngine
             }
         }
 
-        static bool Solid(Collider2D c)
-        {
-            return !c.m_Destroyed && c.enabled && !c.isTrigger && c.gameObject.activeInHierarchy;
-        }
-
-        static float MaxAbsScale(Transform t)
-        {
-            Vector3 s = t.lossyScale;
-            return Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-        }
+        static bool Solid(Collider2D c) => !c.m_Destroyed && c.enabled && !c.isTrigger && c.gameObject.activeInHierarchy;
+        static float MaxAbsScale(Transform t) => Math.Max(Math.Abs(t.lossyScale.x), Math.Abs(t.lossyScale.y));
 
         static void StepBody(Rigidbody2D body, List<Collider2D> statics, float dt)
         {
@@ -100,27 +64,15 @@ namespace UnityEngine
             Vector3 start = t.position;
             Vector2 p = start;
             Vector2 v = body.velocity;
-            CircleCollider2D circle = null;
-            foreach (CircleCollider2D c in body.GetComponents<CircleCollider2D>())
-            {
-                if (Solid(c))
-                {
-                    circle = c;
-                    break;
-                }
-            }
+            CircleCollider2D circle = Array.Find(body.GetComponents<CircleCollider2D>(), Solid);
             float r = circle != null ? circle.radius * MaxAbsScale(t) : 0f;
-            int subSteps = 1;
-            if (circle != null && r > 0f && !body.isKinematic)
-            {
-                subSteps = Math.Max(1, Math.Min(16, (int)Math.Ceiling(v.magnitude * dt / (r * 0.5f))));
-            }
+            int subSteps = r > 0f ? Math.Max(1, Math.Min(16, (int)Math.Ceiling(v.magnitude * dt / (r * 0.5f)))) : 1;
 
             Collider2D hit = null;
             for (int i = 0; i < subSteps && hit == null; i++)
             {
                 p += v * (dt / subSteps);
-                if (circle == null || r <= 0f || body.isKinematic)
+                if (r <= 0f)
                 {
                     continue;
                 }
@@ -153,7 +105,6 @@ namespace UnityEngine
             }
 
             t.position = new Vector3(p.x, p.y, start.z);
-            Vector2 before = body.velocity;
             body.velocity = v;
             if (hit != null)
             {
@@ -162,9 +113,6 @@ namespace UnityEngine
                     gameObject = hit.gameObject,
                     transform = hit.transform,
                     collider = hit,
-                    otherCollider = circle,
-                    rigidbody = null,
-                    relativeVelocity = before,
                 };
                 Engine.SendToComponents(body.gameObject, "OnCollisionEnter2D", collision);
             }

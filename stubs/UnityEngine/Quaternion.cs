@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Quaternion: rotations (Euler angles applied Z, then X, then Y, in degrees).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -20,10 +19,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity
-        {
-            get { return new Quaternion(0f, 0f, 0f, 1f); }
-        }
+        public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
@@ -42,25 +38,10 @@ namespace UnityEngine
             return v + t * q.w + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-        }
+        public static bool operator ==(Quaternion a, Quaternion b) => Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
+        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
+        public override bool Equals(object other) => other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
+        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
 
         public static Quaternion Inverse(Quaternion q)
         {
@@ -84,15 +65,8 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-        }
-
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return Euler(euler.x, euler.y, euler.z);
-        }
+        public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         /// <summary>
         /// The rotation turning fromDirection onto toDirection (identity if either is zero).
@@ -143,21 +117,12 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         static float Wrap(float degrees)
         {
             degrees %= 360f;
             return degrees < 0f ? degrees + 360f : degrees;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
         }
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
@@ -15,15 +14,8 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         static readonly string[] s_TextExtensions = { ".json", ".txt" };
 
-        static string RootFolder
-        {
-            get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
-        }
-
-        static string Normalize(string path)
-        {
-            return (path ?? "").Replace('\\', '/').Trim('/');
-        }
+        static string RootFolder => Path.Combine(AppContext.BaseDirectory, "Resources");
+        static string Normalize(string path) => (path ?? "").Replace('\\', '/').Trim('/');
 
         /// <summary>
         /// Puts an asset under a Resources path; a GameObject (or a component's object) becomes
@@ -77,13 +69,8 @@ namespace UnityEngine
             return null;
         }
 
-        public static Object Load(string path)
-        {
-            return Load<Object>(path);
-        }
-
         /// <summary>
-        /// Every registered asset under the folder (and, for text, the files in it), by path.
+        /// Every registered asset under the folder, by path (no sprite is ever found in files).
         /// </summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
@@ -97,22 +84,6 @@ namespace UnityEngine
                     if (item != null)
                     {
                         found[pair.Key] = item;
-                    }
-                }
-            }
-            string directory = Path.Combine(RootFolder, folder);
-            if (typeof(T).IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(directory))
-            {
-                foreach (string file in Directory.GetFiles(directory, "*", SearchOption.AllDirectories))
-                {
-                    if (Array.IndexOf(s_TextExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0)
-                    {
-                        string key = Normalize(Path.GetRelativePath(RootFolder, file));
-                        key = key.Substring(0, key.Length - Path.GetExtension(file).Length);
-                        if (!found.ContainsKey(key))
-                        {
-                            found[key] = (T)(Object)ReadText(file, key);
-                        }
                     }
                 }
             }
@@ -146,31 +117,13 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        readonly string m_Text;
-
-        public TextAsset() : this("")
-        {
-        }
-
         public TextAsset(string text)
         {
-            m_Text = text ?? "";
+            this.text = text ?? "";
         }
 
-        public string text
-        {
-            get { return m_Text; }
-        }
-
-        public byte[] bytes
-        {
-            get { return Encoding.UTF8.GetBytes(m_Text); }
-        }
-
-        public override string ToString()
-        {
-            return m_Text;
-        }
+        public string text { get; }
+        public override string ToString() => text;
     }
 
     /// <summary>
@@ -203,15 +156,7 @@ namespace UnityEngine
             }
         }
 
-        public static T FromJson<T>(string json)
-        {
-            return JsonSerializer.Deserialize<T>(json, s_Options);
-        }
-
-        public static object FromJson(string json, Type type)
-        {
-            return JsonSerializer.Deserialize(json, type, s_Options);
-        }
+        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, s_Options);
 
         public static string ToJson(object obj, bool prettyPrint = false)
         {

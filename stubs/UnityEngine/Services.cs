@@ -16,7 +16,6 @@ namespace UnityEngine
         static float s_TimeScale = 1f;
         static float s_DeltaTime;
         static double s_Time;
-        static double s_FixedTime;
         static double s_RealTime;
         internal static bool s_InFixedStep;
 
@@ -26,41 +25,18 @@ namespace UnityEngine
             set { s_TimeScale = Math.Max(0f, value); }
         }
 
-        public static float deltaTime
-        {
-            get { return s_InFixedStep ? fixedDeltaTime : s_DeltaTime; }
-        }
-
-        public static float unscaledDeltaTime { get; private set; }
+        public static float deltaTime => s_InFixedStep ? fixedDeltaTime : s_DeltaTime;
         public static float fixedDeltaTime { get; set; } = FrameSeconds;
-
-        public static float time
-        {
-            get { return (float)(s_InFixedStep ? s_FixedTime : s_Time); }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)s_RealTime; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_RealTime; }
-        }
-
-        public static int frameCount { get; private set; }
+        public static float time => (float)s_Time;
+        public static float realtimeSinceStartup => (float)s_RealTime;
         public static int renderedFrameCount { get; private set; }
 
         internal static void BeginFrame()
         {
-            unscaledDeltaTime = FrameSeconds;
             s_DeltaTime = FrameSeconds * s_TimeScale;
             s_Time += s_DeltaTime;
             s_RealTime += FrameSeconds;
-            frameCount++;
             renderedFrameCount++;
-            s_FixedTime = s_Time;
         }
 
         internal static void Reset()
@@ -68,36 +44,21 @@ namespace UnityEngine
             s_TimeScale = 1f;
             s_DeltaTime = 0f;
             s_Time = 0;
-            s_FixedTime = 0;
             s_RealTime = 0;
             s_InFixedStep = false;
-            unscaledDeltaTime = 0f;
             fixedDeltaTime = FrameSeconds;
-            frameCount = 0;
             renderedFrameCount = 0;
         }
     }
 
     public enum SystemLanguage
     {
-        Chinese,
-        English,
-        French,
-        German,
-        Japanese,
-        Korean,
-        Russian,
-        Spanish,
-        ChineseSimplified,
-        ChineseTraditional,
-        Unknown
+        Chinese, English, French, German, Japanese, Korean, Russian, Spanish, ChineseSimplified, ChineseTraditional, Unknown
     }
 
     public enum NetworkReachability
     {
-        NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork
+        NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork
     }
 
     public static class Application
@@ -120,8 +81,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
 
         /// <summary>Every URL OpenURL was given, in order.</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
@@ -165,24 +124,13 @@ namespace UnityEngine
     /// </summary>
     public static class Debug
     {
-        static void Write(object message)
-        {
-            Console.Out.WriteLine(message == null ? "Null" : Convert.ToString(message, CultureInfo.InvariantCulture));
-        }
+        static void Write(object message) => Console.Out.WriteLine(message == null ? "Null" : Convert.ToString(message, CultureInfo.InvariantCulture));
 
-        public static void Log(object message) { Write(message); }
-        public static void Log(object message, Object context) { Write(message); }
-        public static void LogWarning(object message) { Write(message); }
-        public static void LogError(object message) { Write(message); }
-        public static void LogError(object message, Object context) { Write(message); }
-        public static void LogFormat(string format, params object[] args) { Write(string.Format(CultureInfo.InvariantCulture, format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(string.Format(CultureInfo.InvariantCulture, format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(string.Format(CultureInfo.InvariantCulture, format, args)); }
-
-        public static void LogException(Exception exception)
-        {
-            Write("exception: " + exception);
-        }
+        public static void Log(object message) => Write(message);
+        public static void LogWarning(object message) => Write(message);
+        public static void LogError(object message) => Write(message);
+        public static void LogFormat(string format, params object[] args) => Write(string.Format(CultureInfo.InvariantCulture, format, args));
+        public static void LogException(Exception exception) => Write("exception: " + exception);
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
@@ -199,34 +147,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class SpaceAttribute : Attribute
-    {
-        public SpaceAttribute(float height = 8f)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
-        {
-        }
     }
 }

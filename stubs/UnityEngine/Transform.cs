@@ -21,39 +21,14 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_Parent != null)
-                {
-                    t = t.m_Parent;
-                }
-                return t;
-            }
-        }
+        public int childCount => m_Children.Count;
+        public Transform GetChild(int index) => m_Children[index];
 
-        public int childCount
-        {
-            get { return m_Children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return m_Children[index];
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
-        public void SetParent(Transform parent, bool worldPositionStays)
+        public void SetParent(Transform parent, bool worldPositionStays = true)
         {
             if (m_Destroyed)
             {
-                throw new InvalidOperationException("Transform of '" + m_GameObject.name + "' was replaced by a RectTransform; use gameObject.transform");
+                throw new InvalidOperationException("this Transform no longer exists (destroyed, or replaced by a RectTransform: use gameObject.transform)");
             }
             SetParentInternal(parent, worldPositionStays);
             Engine.RefreshTree(m_GameObject);
@@ -93,18 +68,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (ReferenceEquals(t, parent))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         /// <summary>
         /// Finds a descendant by a path of child names ("A/B/C"); inactive children count.
         /// </summary>
@@ -135,10 +98,7 @@ namespace UnityEngine
             return current;
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(m_Children).GetEnumerator();
-        }
+        public IEnumerator GetEnumerator() => new List<Transform>(m_Children).GetEnumerator();
 
         // ---- local values ----
 
@@ -158,12 +118,6 @@ namespace UnityEngine
         {
             get { return m_LocalScale; }
             set { m_LocalScale = value; }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
         }
 
         // ---- world values ----
@@ -186,10 +140,7 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
-        {
-            get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
-        }
+        public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
         public Vector3 up
         {
@@ -197,34 +148,9 @@ namespace UnityEngine
             set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers.x, eulers.y, eulers.z);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position += rotation * translation;
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z));
         }
 
         public Vector3 TransformPoint(Vector3 point)
@@ -240,22 +166,16 @@ namespace UnityEngine
             return new Vector3(Divide(d.x, m_LocalScale.x), Divide(d.y, m_LocalScale.y), Divide(d.z, m_LocalScale.z));
         }
 
-        static float Divide(float a, float b)
-        {
-            return b == 0f ? 0f : a / b;
-        }
+        static float Divide(float a, float b) => b == 0f ? 0f : a / b;
     }
 
     /// <summary>
-    /// anchoredPosition is the local x/y (as with anchors at one point); rect comes from sizeDelta
-    /// and pivot.
+    /// anchoredPosition is the local x/y (as with anchors at one point); rect is sizeDelta around
+    /// a centre pivot.
     /// </summary>
     public class RectTransform : Transform
     {
         internal Vector2 m_SizeDelta;
-        internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
-        internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -269,27 +189,6 @@ namespace UnityEngine
             set { m_SizeDelta = value; }
         }
 
-        public Vector2 anchorMin
-        {
-            get { return m_AnchorMin; }
-            set { m_AnchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return m_AnchorMax; }
-            set { m_AnchorMax = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-            set { m_Pivot = value; }
-        }
-
-        public Rect rect
-        {
-            get { return new Rect(-m_SizeDelta.x * m_Pivot.x, -m_SizeDelta.y * m_Pivot.y, m_SizeDelta.x, m_SizeDelta.y); }
-        }
+        public Rect rect => new Rect(-m_SizeDelta.x / 2f, -m_SizeDelta.y / 2f, m_SizeDelta.x, m_SizeDelta.y);
     }
 }

@@ -52,21 +52,27 @@ public class WorldTests : IDisposable
     }
 
     [Fact]
-    public void BallHitTakesItsDamageOffTheSquareAndAddsItToTheGold()
+    public void BallsAndTapsTakeTheirDamageOffASquareAndPayIt()
     {
         BallBody ball = BuyBall(1);
         Assert.Equal(1f, ball._Damage);
         float gold = GameMain.instance._CurrentGold;
 
         BlockBody square = FlyAtSquare(ball);
-
         Assert.Equal(4f, square._CurrentHP);
         Assert.Equal(gold + 1f, GameMain.instance._CurrentGold);
         Assert.Equal(1f, World._CurrentHitDamage);
+
+        // A tap hits with ball row 1's damage and plays the click-hit effect.
+        BlockBody tapped = World._squareParent[4];
+        PlayerHost.Run("tap WorldRoot/Slot_4/Square");
+        Assert.Equal(5f - Data.currentBallDamage[1], tapped._CurrentHP);
+        Assert.Equal(1, tapped.m_ClickHitEffect.PlayCount);
+        Assert.False(tapped.m_IsClickHit);
     }
 
     [Fact]
-    public void BigBallSplashesSquaresWithinItsRadiusOnly()
+    public void BigBallSplashesWithinItsRadiusOnceEvery02Seconds()
     {
         BigBallBody big = UnityEngine.Object.Instantiate(GameMain.instance._BigBallBody, Launch, Quaternion.identity);
         big._Damage = 50;
@@ -96,42 +102,22 @@ public class WorldTests : IDisposable
             }
         }
         Assert.True(inside > 0 && outside > 0);
-    }
 
-    [Fact]
-    public void SplashCooldownIgnoresSplashesFor02Seconds()
-    {
-        BlockBody square = World._squareParent[5];
-        square.TirggerCastAge(2, 0, 2f, 0f);
-        Assert.Equal(3f, square._CurrentHP);
-        Assert.True(square.HitDelay.HasTarget());
-
-        square.TirggerCastAge(2, 0, 2f, 0f);
-        Assert.Equal(3f, square._CurrentHP);
-
+        // The cooldown: a second splash within 0.2 s is ignored.
+        BlockBody splashed = World._squareParent[5];
+        splashed.TirggerCastAge(2, 0, 2f, 0f);
+        splashed.TirggerCastAge(2, 0, 2f, 0f);
+        Assert.Equal(3f, splashed._CurrentHP);
+        Assert.True(splashed.HitDelay.HasTarget());
         PlayerHost.Run("wait 0.25");
-        Assert.False(square.HitDelay.HasTarget());
-        square.TirggerCastAge(2, 0, 2f, 0f);
-        Assert.Equal(1f, square._CurrentHP);
-    }
-
-    [Fact]
-    public void TapHitsTheSquareWithTheFirstBallsDamage()
-    {
-        BlockBody square = World._squareParent[4];
-        int played = square.m_ClickHitEffect.PlayCount;
-
-        PlayerHost.Run("tap WorldRoot/Slot_4/Square");
-
-        Assert.Equal(5f - Data.currentBallDamage[1], square._CurrentHP);
-        Assert.Equal(played + 1, square.m_ClickHitEffect.PlayCount);
-        Assert.False(square.m_IsClickHit);
+        Assert.False(splashed.HitDelay.HasTarget());
+        splashed.TirggerCastAge(2, 0, 2f, 0f);
+        Assert.Equal(1f, splashed._CurrentHP);
     }
 
     [Fact]
     public void LevelGoesUpOnlyWhenEverySquareIsDead()
     {
-        Assert.Equal(1, Data.level);
         for (int i = 1; i < World._squareParent.Count; i++)
         {
             World._squareParent[i].HitCast(999, 3);
@@ -144,33 +130,22 @@ public class WorldTests : IDisposable
 
         Assert.Equal(2, Data.level);
         Assert.Equal(0f, World._CurrentHitDamage);
-        foreach (BlockBody square in World._squareParent)
-        {
-            Assert.True(square.gameObject.activeSelf);
-            Assert.False(square._IsDie);
-            Assert.True(square._CurrentHP > 5f);
-        }
+        Assert.All(World._squareParent, s => Assert.True(s.gameObject.activeSelf && !s._IsDie && s._CurrentHP > 5f));
     }
 
     [Fact]
-    public void BallLevelUpWritesTheGrownStatsBack()
+    public void BallLevelUpWritesBackAndNewGameSendsTheBallsAway()
     {
         BallBody ball = BuyBall(2);
         float damage = Data.currentBallDamage[2];
         float cost = Data.currentBallCost[2];
-
         World.BallLevelUp(2);
-
         Assert.Equal(2, Data.currentBallLevel[2]);
         Assert.Equal(damage * 1.07f, Data.currentBallDamage[2], 3);
         Assert.Equal(cost * 1.1f, Data.currentBallCost[2], 3);
         Assert.Equal(ball._Damage, Data.currentBallDamage[2]);
-    }
 
-    [Fact]
-    public void NewGameSendsTheBallsAwayAndStartsAtLevelOne()
-    {
-        BallBody ball = BuyBall(1);
+        // Prestige from level 2 with a square half broken.
         foreach (BlockBody square in World._squareParent)
         {
             square.HitCast(999, 3);

@@ -51,7 +51,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public Vector2 pressPosition;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
@@ -61,28 +60,12 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
     }
 
     public enum EventTriggerType
     {
-        PointerEnter,
-        PointerExit,
-        PointerDown,
-        PointerUp,
-        PointerClick,
-        Drag,
-        Drop,
-        Scroll,
-        UpdateSelected,
-        Select,
-        Deselect,
-        Move,
-        InitializePotentialDrag,
-        BeginDrag,
-        EndDrag,
-        Submit,
-        Cancel
+        PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select,
+        Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
     }
 
     public class EventTrigger : MonoBehaviour
@@ -99,18 +82,11 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
 
-        [SerializeField]
-        List<Entry> m_Delegates = new List<Entry>();
-
-        public List<Entry> triggers
-        {
-            get { return m_Delegates; }
-            set { m_Delegates = value; }
-        }
+        public List<Entry> triggers = new List<Entry>();
 
         void Execute(EventTriggerType id, BaseEventData eventData)
         {
-            foreach (Entry entry in m_Delegates.ToArray())
+            foreach (Entry entry in triggers.ToArray())
             {
                 if (entry.eventID == id && entry.callback != null)
                 {
@@ -127,11 +103,6 @@ namespace UnityEngine.EventSystems
         public virtual void OnPointerUp(PointerEventData eventData)
         {
             Execute(EventTriggerType.PointerUp, eventData);
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.PointerClick, eventData);
         }
     }
 }

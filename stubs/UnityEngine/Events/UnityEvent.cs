@@ -8,7 +8,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -28,21 +27,6 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string methodName)
         {
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return m_PersistentCalls.Count;
-        }
-
-        public Object GetPersistentTarget(int index)
-        {
-            return m_PersistentCalls[index].target;
-        }
-
-        public string GetPersistentMethodName(int index)
-        {
-            return m_PersistentCalls[index].methodName;
         }
 
         /// <summary>
@@ -66,7 +50,7 @@ namespace UnityEngine.Events
             return copy;
         }
 
-        protected void InvokePersistent(object arg, bool hasArg)
+        internal void InvokePersistent(object arg, bool hasArg)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {
@@ -128,11 +112,6 @@ namespace UnityEngine.Events
             m_Calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_Calls.Remove(call);
-        }
-
         public override void RemoveAllListeners()
         {
             m_Calls.Clear();
@@ -160,11 +139,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Calls.Remove(call);
         }
 
         public override void RemoveAllListeners()

@@ -8,32 +8,15 @@ namespace UnityEngine.UI
 {
     public class Graphic : UIBehaviour
     {
-        [SerializeField]
-        Color m_Color = Color.white;
-        public bool raycastTarget = true;
+        public Color color = Color.white;
 
-        public Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
-
-        public RectTransform rectTransform
-        {
-            get { return transform as RectTransform; }
-        }
-
-        internal override bool NeedsRectTransform
-        {
-            get { return true; }
-        }
+        public RectTransform rectTransform => transform as RectTransform;
+        internal override bool NeedsRectTransform => true;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
 
         /// <summary>
         /// Size from the sprite's rect (nothing without a sprite).
@@ -50,33 +33,20 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     [Serializable]
     public struct SpriteState
     {
-        public Sprite highlightedSprite;
         public Sprite pressedSprite;
-        public Sprite disabledSprite;
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
         public SpriteState spriteState;
-        public Graphic targetGraphic;
 
-        public Image image
-        {
-            get { return targetGraphic as Image; }
-            set { targetGraphic = value; }
-        }
-
-        internal override bool NeedsRectTransform
-        {
-            get { return true; }
-        }
+        internal override bool NeedsRectTransform => true;
     }
 
     public class Button : Selectable
@@ -86,14 +56,7 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField]
-        ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     /// <summary>
@@ -112,7 +75,6 @@ namespace UnityEngine.UI
         [SerializeField]
         ToggleGroup m_Group;
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public Graphic graphic;
 
         public bool isOn
         {
@@ -196,15 +158,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool AnyTogglesOn()
-        {
-            return m_Toggles.Exists(t => t != null && t.isOn);
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_Toggles.FindAll(t => t != null && t.isOn);
-        }
+        public bool AnyTogglesOn() => m_Toggles.Exists(t => t != null && t.isOn);
     }
 
     /// <summary>
@@ -223,7 +177,6 @@ namespace UnityEngine.UI
         float m_MaxValue = 1f;
         [SerializeField]
         float m_Value;
-        public bool wholeNumbers;
         public SliderEvent onValueChanged = new SliderEvent();
 
         public float minValue
@@ -252,10 +205,6 @@ namespace UnityEngine.UI
             set
             {
                 float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                if (wholeNumbers)
-                {
-                    v = Mathf.Round(v);
-                }
                 if (v == m_Value)
                 {
                     return;
@@ -276,10 +225,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-
-            public OptionData()
-            {
-            }
 
             public OptionData(string text)
             {
@@ -311,25 +256,12 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-
-        public void AddOptions(List<string> texts)
-        {
-            foreach (string text in texts)
-            {
-                options.Add(new OptionData(text));
-            }
-        }
     }
 
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;
-        public bool horizontal = true;
-        public bool vertical = true;
 
-        internal override bool NeedsRectTransform
-        {
-            get { return true; }
-        }
+        internal override bool NeedsRectTransform => true;
     }
 }
