@@ -13,21 +13,6 @@ public static class GamePersist
     private static string m_SavePath;
 
     /// <summary>
-    /// Full path of the save file, set by Init.
-    /// </summary>
-    private static string SavePath
-    {
-        get
-        {
-            if (m_SavePath == null)
-            {
-                Init();
-            }
-            return m_SavePath;
-        }
-    }
-
-    /// <summary>
     /// Called again, it follows a changed persistentDataPath.
     /// </summary>
     public static void Init()
@@ -42,21 +27,15 @@ public static class GamePersist
     /// </summary>
     public static string Load()
     {
-        if (!File.Exists(SavePath))
+        if (!File.Exists(m_SavePath))
         {
             return null;
         }
-        return File.ReadAllText(SavePath);
+        return File.ReadAllText(m_SavePath);
     }
 
-    /// <summary>
-    /// Writes to a side file first and then moves it over the save, so a save cut short never
-    /// leaves half a file behind.
-    /// </summary>
     public static void Save(string text)
     {
-        string temp = SavePath + ".tmp";
-        File.WriteAllText(temp, text);
-        File.Move(temp, SavePath, true);
+        File.WriteAllText(m_SavePath, text);
     }
 }

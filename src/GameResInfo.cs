@@ -61,14 +61,7 @@ public class GameResInfo
 
     private static List<T> LoadTable<T>(string path)
     {
-        TextAsset asset = Resources.Load<TextAsset>(path);
-        if (asset == null)
-        {
-            throw new System.IO.FileNotFoundException("Table missing from Resources: " + path);
-        }
-
-        DataTable<T> table = JsonUtility.FromJson<DataTable<T>>(asset.text);
-        return table.items;
+        return JsonUtility.FromJson<DataTable<T>>(Resources.Load<TextAsset>(path).text).items;
     }
 
     /// <summary>

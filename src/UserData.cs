@@ -110,31 +110,16 @@ public class UserData
     /// </summary>
     public static void Init()
     {
-        UserData data = null;
         string text = GamePersist.Load();
-        if (!string.IsNullOrEmpty(text))
+        if (text == null)
         {
-            try
-            {
-                data = JsonUtility.FromJson<UserData>(text);
-            }
-            catch (Exception e)
-            {
-                Debug.LogError("UserData: the save cannot be read, a new game starts. " + e.Message);
-            }
-        }
-
-        if (data == null)
-        {
-            data = new UserData();
-            data.CreateNewUserData();
+            instance = new UserData();
+            instance.CreateNewUserData();
         }
         else
         {
-            data.FitSquares();
+            instance = JsonUtility.FromJson<UserData>(text);
         }
-
-        instance = data;
     }
 
     /// <summary>
@@ -222,7 +207,11 @@ public class UserData
         m_BossHPIndex = 0;
         currentSquareHPList = new List<float>();
         currentSquareHPIndexList = new List<int>();
-        FitSquares();
+        for (int i = 0; i < SquareCount; i++)
+        {
+            currentSquareHPList.Add(0f);
+            currentSquareHPIndexList.Add(0);
+        }
     }
 
     private void ResetBalls()
@@ -241,33 +230,6 @@ public class UserData
             currentBallCost.Add(row.cost);
             currentBallCostIndex.Add(row.costindex);
             unlockBall.Add(true);
-        }
-    }
-
-    /// <summary>
-    /// One saved HP per square: a save made with another SquareCount gets dead squares added, or
-    /// its extra squares dropped.
-    /// </summary>
-    private void FitSquares()
-    {
-        if (currentSquareHPList == null || currentSquareHPIndexList == null)
-        {
-            currentSquareHPList = new List<float>();
-            currentSquareHPIndexList = new List<int>();
-        }
-        Fit(currentSquareHPList, 0f);
-        Fit(currentSquareHPIndexList, 0);
-    }
-
-    private static void Fit<T>(List<T> list, T value)
-    {
-        if (list.Count > SquareCount)
-        {
-            list.RemoveRange(SquareCount, list.Count - SquareCount);
-        }
-        while (list.Count < SquareCount)
-        {
-            list.Add(value);
         }
     }
 }
