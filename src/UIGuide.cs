@@ -137,6 +137,14 @@ public class UIGuide : MonoBehaviour
                 userdata.adoptTipsIndex++;
                 userdata.adoptTips = false;
             }
+            // Step 4, the buff: the gain button points at the boosters tab; on that tab the buff
+            // button shows instead.
+            if (userdata.level >= 2 && userdata.adoptTipsIndex == 4)
+            {
+                OpenTipsButton(1);
+                OpenTipsButton(3);
+                m_Tips.StartTips(GameMain.uiMain.m_BottomToggleIndex == 0 ? GameMain.uiMain.m_GainBuffPoint.position : GameMain.uiMain.m_GainToggle.position);
+            }
             if (m_Tips.m_AnimIndex == 1)
             {
                 if (!m_Tips.m_AnimText.activeSelf)

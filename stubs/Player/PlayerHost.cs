@@ -18,12 +18,14 @@ public static class PlayerHost
     static readonly HashSet<string> INPUT = new HashSet<string> { "pause", "resume", "focus", "quit", "send", "click", "select", "down", "up", "tap" };
 
     /// <summary>
-    /// A fresh game: the engine forgets everything, the game's singletons are cleared, the scene
-    /// loads and one frame runs, so every Start has been called.
+    /// A fresh game on a screen of that size: the engine forgets everything, the game's
+    /// singletons are cleared, the scene loads and one frame runs, so every Start has been called.
     /// </summary>
-    public static void Start(string dataPath = null)
+    public static void Start(string dataPath = null, int width = 1080, int height = 1920)
     {
         Engine.Reset();
+        Screen.width = width;
+        Screen.height = height;
         GameMain.instance = null;
         GameMain.worldRoot = null;
         GameMain.uiMain = null;
