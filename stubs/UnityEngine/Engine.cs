@@ -387,7 +387,7 @@ namespace UnityEngine
                     CallLifecycle(mb, "OnDestroy");
                 }
                 c.m_Destroyed = true;
-                if (go != null)
+                if ((object)go != null)
                 {
                     c.m_GameObject.m_Destroyed = true;
                 }
@@ -397,7 +397,7 @@ namespace UnityEngine
                 }
             }
             obj.m_Destroyed = true;
-            if (go != null && go.m_Transform.m_Parent != null)
+            if ((object)go != null && go.m_Transform.m_Parent != null)
             {
                 go.m_Transform.m_Parent.m_Children.Remove(go.m_Transform);
                 go.m_Transform.m_Parent = null;
