@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the board. Balls and taps hit squares, the splash and its cooldown, levels, ball
-// level-ups and the prestige restart, on the real scene.
+// Issue 4: the board. A ball hits a square, the splash and its cooldown, levels, ball level-ups
+// and the prestige restart, on the real scene. The tap is Jobs01To11Tests.Job03's.
 public class WorldTests : IDisposable
 {
     private readonly string m_DataPath = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid().ToString("N"));
@@ -52,7 +52,7 @@ public class WorldTests : IDisposable
     }
 
     [Fact]
-    public void BallsAndTapsTakeTheirDamageOffASquareAndPayIt()
+    public void ABallTakesItsDamageOffASquareAndPaysIt()
     {
         BallBody ball = BuyBall(1);
         Assert.Equal(1f, ball._Damage);
@@ -62,13 +62,6 @@ public class WorldTests : IDisposable
         Assert.Equal(4f, square._CurrentHP);
         Assert.Equal(gold + 1f, GameMain.instance._CurrentGold);
         Assert.Equal(1f, World._CurrentHitDamage);
-
-        // A tap hits with ball row 1's damage and plays the click-hit effect.
-        BlockBody tapped = World._squareParent[4];
-        PlayerHost.Run("tap WorldRoot/Slot_4/Square");
-        Assert.Equal(5f - Data.currentBallDamage[1], tapped._CurrentHP);
-        Assert.Equal(1, tapped.m_ClickHitEffect.PlayCount);
-        Assert.False(tapped.m_IsClickHit);
     }
 
     [Fact]
