@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Component, Behaviour and MonoBehaviour: the component side of the object model.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -27,12 +25,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
         /// <summary>
         /// UI parts need a RectTransform; adding one swaps the object's Transform.
         /// </summary>
@@ -45,16 +37,8 @@ namespace UnityEngine
         {
         }
 
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            m_GameObject.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component

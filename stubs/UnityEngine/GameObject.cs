@@ -15,10 +15,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             m_Name = name;
@@ -68,8 +64,6 @@ namespace UnityEngine
             m_ActiveSelf = value;
             Engine.RefreshTree(this);
         }
-
-        public bool CompareTag(string tag) => this.tag == tag;
 
         // ---- components ----
 
@@ -146,26 +140,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type) => m_Components.Find(c => !c.m_Destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy)
-            {
-                return default(T);
-            }
-            T found = GetComponent<T>();
-            foreach (Transform child in m_Transform.m_Children)
-            {
-                if (found != null)
-                {
-                    break;
-                }
-                found = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
-            }
-            return found;
-        }
 
         internal T GetComponentInParent<T>()
         {

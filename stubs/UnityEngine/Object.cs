@@ -17,7 +17,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public override string ToString() => name + " (" + GetType().FullName + ")";
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => m_InstanceId;
 
@@ -43,19 +42,14 @@ namespace UnityEngine
             return copy;
         }
 
-        // Instantiate: (original) keeps its world place at the root; (original, parent) keeps its
-        // local values under parent unless instantiateInWorldSpace; (original, position, rotation
-        // [, parent]) places the clone in world space.
-        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity);
+        // Instantiate: (original, parent) keeps its local values under parent unless
+        // instantiateInWorldSpace; (original, position, rotation) places the clone in world space.
         public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, null, false, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Instantiate(original, parent, false, true, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         /// <summary>
         /// Destroys at the end of the current frame (or t seconds of game time later).

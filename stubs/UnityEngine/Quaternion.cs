@@ -38,11 +38,6 @@ namespace UnityEngine
             return v + t * q.w + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) => Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-        public override bool Equals(object other) => other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-
         public static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
@@ -66,7 +61,6 @@ namespace UnityEngine
         }
 
         public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         /// <summary>
         /// The rotation turning fromDirection onto toDirection (identity if either is zero).
@@ -93,36 +87,6 @@ namespace UnityEngine
             Quaternion q = new Quaternion(c.x, c.y, c.z, 1f + dot);
             float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
             return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
-        }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m12 = 2f * (y * z - x * w);
-                float ex;
-                float ey;
-                float ez;
-                if (Math.Abs(m12) < 0.9999f)
-                {
-                    ex = (float)Math.Asin(-m12);
-                    ey = (float)Math.Atan2(2f * (x * z + y * w), 1f - 2f * (x * x + y * y));
-                    ez = (float)Math.Atan2(2f * (x * y + z * w), 1f - 2f * (x * x + z * z));
-                }
-                else
-                {
-                    ex = (float)(m12 < 0f ? Math.PI / 2 : -Math.PI / 2);
-                    ey = (float)Math.Atan2(-2f * (x * z - y * w), 1f - 2f * (y * y + z * z));
-                    ez = 0f;
-                }
-                return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-            }
-        }
-
-        static float Wrap(float degrees)
-        {
-            degrees %= 360f;
-            return degrees < 0f ? degrees + 360f : degrees;
         }
     }
 }

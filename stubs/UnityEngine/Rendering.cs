@@ -32,17 +32,14 @@ namespace UnityEngine
     {
         public string text = "";
         public float characterSize = 1f;
-        public Color color = Color.white;
     }
 
     /// <summary>
-    /// Play counts in PlayCount; isPlaying is true once played.
+    /// Play counts in PlayCount.
     /// </summary>
     public class ParticleSystem : Component
     {
         public int PlayCount;
-
-        public bool isPlaying => PlayCount > 0;
 
         public void Play()
         {
@@ -68,18 +65,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Play counts in PlayCount.
-    /// </summary>
     public class Animation : Behaviour
     {
-        public int PlayCount;
-
-        public bool Play()
-        {
-            PlayCount++;
-            return true;
-        }
     }
 
     public class Canvas : Behaviour

@@ -123,7 +123,6 @@ namespace UnityEngine
         }
 
         public string text { get; }
-        public override string ToString() => text;
     }
 
     /// <summary>

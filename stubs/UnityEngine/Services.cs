@@ -53,12 +53,12 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Chinese, English, French, German, Japanese, Korean, Russian, Spanish, ChineseSimplified, ChineseTraditional, Unknown
+        Chinese, English
     }
 
     public enum NetworkReachability
     {
-        NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork
+        NotReachable, ReachableViaLocalAreaNetwork
     }
 
     public static class Application
@@ -84,8 +84,6 @@ namespace UnityEngine
 
         /// <summary>Every URL OpenURL was given, in order.</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
-        /// <summary>Set once Quit was called.</summary>
-        public static bool QuitCalled;
 
         public static void OpenURL(string url)
         {
@@ -96,13 +94,11 @@ namespace UnityEngine
         public static void Quit()
         {
             Console.Out.WriteLine("quit");
-            QuitCalled = true;
         }
 
         internal static void Reset()
         {
             OpenedURLs.Clear();
-            QuitCalled = false;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             targetFrameRate = -1;
         }
@@ -127,7 +123,6 @@ namespace UnityEngine
         static void Write(object message) => Console.Out.WriteLine(message == null ? "Null" : Convert.ToString(message, CultureInfo.InvariantCulture));
 
         public static void Log(object message) => Write(message);
-        public static void LogWarning(object message) => Write(message);
         public static void LogError(object message) => Write(message);
         public static void LogFormat(string format, params object[] args) => Write(string.Format(CultureInfo.InvariantCulture, format, args));
         public static void LogException(Exception exception) => Write("exception: " + exception);
@@ -136,11 +131,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 

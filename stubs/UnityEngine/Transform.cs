@@ -102,18 +102,6 @@ namespace UnityEngine
 
         // ---- local values ----
 
-        public Vector3 localPosition
-        {
-            get { return m_LocalPosition; }
-            set { m_LocalPosition = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
-        }
-
         public Vector3 localScale
         {
             get { return m_LocalScale; }
@@ -132,12 +120,6 @@ namespace UnityEngine
         {
             get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
             set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
@@ -170,8 +152,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// anchoredPosition is the local x/y (as with anchors at one point); rect is sizeDelta around
-    /// a centre pivot.
+    /// anchoredPosition is the local x/y (as with anchors at one point); rect's size is sizeDelta.
     /// </summary>
     public class RectTransform : Transform
     {
@@ -189,6 +170,6 @@ namespace UnityEngine
             set { m_SizeDelta = value; }
         }
 
-        public Rect rect => new Rect(-m_SizeDelta.x / 2f, -m_SizeDelta.y / 2f, m_SizeDelta.x, m_SizeDelta.y);
+        public Rect rect => new Rect(m_SizeDelta.x, m_SizeDelta.y);
     }
 }

@@ -224,11 +224,8 @@ namespace UnityEngine.UI
         [Serializable]
         public class OptionData
         {
-            public string text;
-
             public OptionData(string text)
             {
-                this.text = text;
             }
         }
 
@@ -260,8 +257,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
-
         internal override bool NeedsRectTransform => true;
     }
 }
