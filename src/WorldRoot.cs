@@ -92,13 +92,11 @@ public class WorldRoot : MonoBehaviour
         {
             for (int i = 0; i < _squareParent.Count; i++)
             {
-                RestoreSquare(_squareParent[i], (float)userdata.currentSquareHPList[i], userdata.currentSquareHPIndexList[i]);
+                RestoreSquare(_squareParent[i], userdata.currentSquareHPList[i], userdata.currentSquareHPIndexList[i]);
             }
             if (HasBoss(userdata.level) && userdata.m_BossHP >= 1f)
             {
-                m_BossBlock._IsDie = false;
-                m_BossBlock.gameObject.SetActive(true);
-                m_BossBlock.BossEnable();
+                BringUpBoss();
             }
             else
             {
@@ -125,7 +123,7 @@ public class WorldRoot : MonoBehaviour
         ball._Level = userdata.currentBallLevel[index];
         ball._Damage = userdata.currentBallDamage[index];
         ball._DamageIndex = userdata.currentBallDamageIndex[index];
-        ball._Cost = (float)userdata.currentBallCost[index];
+        ball._Cost = userdata.currentBallCost[index];
         ball._CostIndex = userdata.currentBallCostIndex[index];
         ball.SetBallSize(GameResInfo.instance.BallBodyData[index].size);
 
@@ -143,7 +141,7 @@ public class WorldRoot : MonoBehaviour
         ball._Level = userdata.currentBigBallLevel[index];
         ball._Damage = userdata.currentBigBallDamage[index];
         ball._DamageIndex = userdata.currentBigBallDamageIndex[index];
-        ball._Cost = (float)userdata.currentBigBallCost[index];
+        ball._Cost = userdata.currentBigBallCost[index];
         ball._CostIndex = userdata.currentBigBallCostIndex[index];
         ball.SetBallSize(GameResInfo.instance.BigBallBodyData[index].size);
 
@@ -179,13 +177,13 @@ public class WorldRoot : MonoBehaviour
 
     private bool HasBoss(int level)
     {
-        return m_BossBlock != null && level % BOSS_LEVEL_STEP == 0;
+        return level % BOSS_LEVEL_STEP == 0;
     }
 
     /// <summary>
     /// Brings every square back with the current level's HP, and the boss on a boss level, and
-    /// makes their HP the level's total. Hidden squares come back through OnEnable; live ones are
-    /// reset too when resetLive is set.
+    /// makes their HP the level's total. Squares come back through OnEnable: hidden ones always,
+    /// live ones too when resetLive is set.
     /// </summary>
     private void StartLevel(bool resetLive)
     {
@@ -195,17 +193,12 @@ public class WorldRoot : MonoBehaviour
         for (int i = 0; i < _squareParent.Count; i++)
         {
             BlockBody square = _squareParent[i];
-            if (!square.gameObject.activeSelf)
+            if (resetLive)
             {
-                // OnEnable resets HP and colour.
-                square.gameObject.SetActive(true);
+                square.gameObject.SetActive(false);
             }
-            else if (resetLive)
-            {
-                square.ReSetStartHP();
-                square.SetStartColor();
-                square._HPText.text = GameMain.instance.GetCompanyStr(square._CurrentHP, square._CurrentHPIndex);
-            }
+            // OnEnable resets HP and colour.
+            square.gameObject.SetActive(true);
             _LifeSquareTotalHP = MathfExpand.ADD(_LifeSquareTotalHP, _LifeSquareTotalHPIndex, square._StartHP, square._StartHPIndex);
             _LifeSquareTotalHPIndex = MathfExpand.ADDIndex;
         }
@@ -217,17 +210,25 @@ public class WorldRoot : MonoBehaviour
             userdata.m_BossHPIndex = MathfExpand.GetIndex(hp, index);
             userdata.m_BossHP = MathfExpand.AsFloat(hp);
 
-            m_BossBlock._IsDie = false;
-            m_BossBlock.gameObject.SetActive(true);
-            m_BossBlock.BossEnable();
+            BringUpBoss();
 
             _LifeSquareTotalHP = MathfExpand.ADD(_LifeSquareTotalHP, _LifeSquareTotalHPIndex, m_BossBlock._StartHP, m_BossBlock._StartHPIndex);
             _LifeSquareTotalHPIndex = MathfExpand.ADDIndex;
         }
-        else if (m_BossBlock != null)
+        else
         {
             KillBlock(m_BossBlock);
         }
+    }
+
+    /// <summary>
+    /// The boss comes up alive with userdata.m_BossHP.
+    /// </summary>
+    private void BringUpBoss()
+    {
+        m_BossBlock._IsDie = false;
+        m_BossBlock.gameObject.SetActive(true);
+        m_BossBlock.BossEnable();
     }
 
     /// <summary>
@@ -243,7 +244,7 @@ public class WorldRoot : MonoBehaviour
                 return;
             }
         }
-        if (m_BossBlock != null && !m_BossBlock._IsDie)
+        if (!m_BossBlock._IsDie)
         {
             return;
         }
@@ -331,7 +332,7 @@ public class WorldRoot : MonoBehaviour
                 return _squareParent[i].transform.position;
             }
         }
-        if (m_BossBlock != null && !m_BossBlock._IsDie)
+        if (!m_BossBlock._IsDie)
         {
             return m_BossBlock.transform.position;
         }
@@ -383,11 +384,6 @@ public class WorldRoot : MonoBehaviour
     public void BallLevelUp(int index)
     {
         BallBody ball = _CurrentBallList[index];
-        if (ball == null)
-        {
-            return;
-        }
-
         userdata.currentBallLevel[index] += 1;
         ball.UpdateBallInfo();
 
@@ -400,11 +396,6 @@ public class WorldRoot : MonoBehaviour
     public void BigBallLevelUp(int index)
     {
         BigBallBody ball = _CurrentBigBallList[index];
-        if (ball == null)
-        {
-            return;
-        }
-
         userdata.currentBigBallLevel[index] += 1;
         ball.UpdateBigBallInfo();
 
@@ -429,10 +420,6 @@ public class WorldRoot : MonoBehaviour
 
     private void StartEffect(BezierBase prefab, int count, Vector3 from, Vector3 to, float scale)
     {
-        if (prefab == null)
-        {
-            return;
-        }
         for (int i = 0; i < count; i++)
         {
             BezierBase piece = Instantiate(prefab, m_EffectParent);
