@@ -6,15 +6,13 @@ using Xunit;
 // Issue 5: the loading mask's two outcomes, the floating reward and the award dialog's collect.
 public class UiPartsTests : IDisposable
 {
-    private readonly string m_DataPath = Path.Combine(Path.GetTempPath(), "uiparts-" + Guid.NewGuid().ToString("N"));
+    private readonly string m_DataPath = TestGame.Start();
 
     private int m_Success;
     private int m_Failure;
 
     public UiPartsTests()
     {
-        Directory.CreateDirectory(m_DataPath);
-        PlayerHost.Start(m_DataPath);
         AndroidJavaObject.Calls.Clear();
     }
 

@@ -7,15 +7,13 @@ using Xunit;
 // and the prestige restart, on the real scene. The tap is Jobs01To11Tests.Job03's.
 public class WorldTests : IDisposable
 {
-    private readonly string m_DataPath = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid().ToString("N"));
+    private readonly string m_DataPath = TestGame.Start();
 
     private WorldRoot World => GameMain.worldRoot;
     private UserData Data => UserData.instance;
 
     public WorldTests()
     {
-        Directory.CreateDirectory(m_DataPath);
-        PlayerHost.Start(m_DataPath);
         // Let the squares finish their birth animation (full size) before anything hits them.
         PlayerHost.Run("frames 30");
     }
