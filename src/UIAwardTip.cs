@@ -139,11 +139,12 @@ public class UIAwardTip : MonoBehaviour {
                 return;
             }
             //点击普通奖励事件
+            int _adsType = 0;
             if (userdata.level >= 11)
             {
                 // The reward is granted inside the advert callback, so it arrives only when that
                 // callback runs, which may be after the popup has closed.
-                UnityADSClass.m_Instance.NewShowInteritals(() =>
+                _adsType = UnityADSClass.m_Instance.NewShowInteritals(() =>
                 {
                     GameAnalyticsSDK.GameAnalytics.NewDesignEvent("click_main_collectGold_collect : ADSType-1");
                     GetCurrentGold(1);
@@ -154,7 +155,7 @@ public class UIAwardTip : MonoBehaviour {
             }
             else if (userdata.GetPrestigeCount() >= 1)
             {
-                UnityADSClass.m_Instance.NewShowInteritals(() =>
+                _adsType = UnityADSClass.m_Instance.NewShowInteritals(() =>
                 {
                     GameAnalyticsSDK.GameAnalytics.NewDesignEvent("click_main_collectGold_collect : ADSType-1");
                     GetCurrentGold(1);
@@ -163,8 +164,8 @@ public class UIAwardTip : MonoBehaviour {
                 {
                 }, "click_main_collectGold_collect");
             }
-            // If no interstitial is available, the reward is granted here right away.
-            if (!UnityADSClass.m_Instance.m_HasScreenADS)
+            // If no interstitial was shown, the reward is granted here right away.
+            if (_adsType == 0)
             {
                 GetCurrentGold(1);
             }
@@ -204,13 +205,10 @@ public class UIAwardTip : MonoBehaviour {
                 {
                 }, "click_main_collectGold_double");
             }
-            // The fallback grant runs only when neither a video nor an interstitial is available.
-            if (!UnityADSClass.m_Instance.m_HasVideoADS)
+            // The fallback grant runs only when neither a video nor an interstitial was shown.
+            if (_adsType == 0)
             {
-                if(!UnityADSClass.m_Instance.m_HasScreenADS)
-                {
-                    GetCurrentGold(1);
-                }
+                GetCurrentGold(1);
             }
         }
     }
@@ -240,9 +238,10 @@ public class UIAwardTip : MonoBehaviour {
                 return;
             }
             //点击普通奖励事件
+            int _adsType = 0;
             if (userdata.level >= 11)
             {
-                UnityADSClass.m_Instance.NewShowInteritals(() =>
+                _adsType = UnityADSClass.m_Instance.NewShowInteritals(() =>
                 {
                     GameAnalyticsSDK.GameAnalytics.NewDesignEvent("event_speed_collect : ADSType-1");
                     GetSpeed(1);
@@ -253,7 +252,7 @@ public class UIAwardTip : MonoBehaviour {
             }
             else if (userdata.GetPrestigeCount() >= 1) 
             {
-                UnityADSClass.m_Instance.NewShowInteritals(() =>
+                _adsType = UnityADSClass.m_Instance.NewShowInteritals(() =>
                 {
                     GameAnalyticsSDK.GameAnalytics.NewDesignEvent("event_speed_collect : ADSType-1");
                     GetSpeed(1);
@@ -262,7 +261,7 @@ public class UIAwardTip : MonoBehaviour {
                 {
                 }, "event_speed_collect");
             }
-            if (!UnityADSClass.m_Instance.m_HasScreenADS)
+            if (_adsType == 0)
             {
                 GetSpeed(1);
             }
@@ -297,12 +296,9 @@ public class UIAwardTip : MonoBehaviour {
                 {
                 }, "event_speed_double");
             }
-            if (!UnityADSClass.m_Instance.m_HasVideoADS)
+            if (_adsType == 0)
             {
-                if (!UnityADSClass.m_Instance.m_HasScreenADS)
-                {
-                    GetSpeed(2);
-                }
+                GetSpeed(2);
             }
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("event_speed_double_behave");
         }
@@ -327,9 +323,10 @@ public class UIAwardTip : MonoBehaviour {
                 return;
             }
             //点击普通奖励事件
+            int _adsType = 0;
             if (userdata.level >= 11)
             {
-                UnityADSClass.m_Instance.NewShowInteritals(() =>
+                _adsType = UnityADSClass.m_Instance.NewShowInteritals(() =>
                 {
                     GameAnalyticsSDK.GameAnalytics.NewDesignEvent("event_diamond_collect : ADSType-1");
                     GetDiamond(1);
@@ -340,7 +337,7 @@ public class UIAwardTip : MonoBehaviour {
             }
             else if (userdata.GetPrestigeCount() >= 1)
             {
-                UnityADSClass.m_Instance.NewShowInteritals(() =>
+                _adsType = UnityADSClass.m_Instance.NewShowInteritals(() =>
                 {
                     GameAnalyticsSDK.GameAnalytics.NewDesignEvent("event_diamond_collect : ADSType-1");
                     GetDiamond(1);
@@ -349,7 +346,7 @@ public class UIAwardTip : MonoBehaviour {
                 {
                 }, "event_diamond_collect");
             }
-            if(!UnityADSClass.m_Instance.m_HasScreenADS)
+            if (_adsType == 0)
             {
                 GetDiamond(1);
             }
@@ -384,12 +381,9 @@ public class UIAwardTip : MonoBehaviour {
                 {
                 }, "event_diamond_double");
             }
-            if(!UnityADSClass.m_Instance.m_HasVideoADS)
+            if (_adsType == 0)
             {
-                if(!UnityADSClass.m_Instance.m_HasScreenADS)
-                {
-                    GetDiamond(2);
-                }
+                GetDiamond(2);
             }
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("event_diamond_double_behave");
         }

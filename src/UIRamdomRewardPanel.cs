@@ -50,7 +50,7 @@ public class UIRamdomRewardPanel : MonoBehaviour {
         collectButton.onClick.AddListener(() =>
         {
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Bonus_collect_click_behave");
-            UnityADSClass.m_Instance.NewShowInteritals(() =>
+            int _adsType = UnityADSClass.m_Instance.NewShowInteritals(() =>
             {
                 GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Bonus_collect_click : ADSType-1");
                 UnityADSClass.m_Instance.BonusReward(1);
@@ -59,7 +59,7 @@ public class UIRamdomRewardPanel : MonoBehaviour {
             {
             }, "Bonus_collect_click");
 
-            if (!UnityADSClass.m_Instance.m_HasScreenADS)
+            if (_adsType == 0)
             {
                 UnityADSClass.m_Instance.BonusReward(1);
             }
@@ -82,9 +82,9 @@ public class UIRamdomRewardPanel : MonoBehaviour {
             {
             }, "Bonus_adclick");
 
-            // Only when neither ad kind is available does the player fall back to reward 1 without
+            // Only when neither ad kind was shown does the player fall back to reward 1 without
             // watching.
-            if (!UnityADSClass.m_Instance.m_HasScreenADS && !UnityADSClass.m_Instance.m_HasVideoADS)
+            if (ADSType == 0)
             {
                 UnityADSClass.m_Instance.BonusReward(1);
             }

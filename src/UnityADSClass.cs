@@ -138,6 +138,8 @@ public class UnityADSClass : MonoBehaviour
     {
         DeBug.LogError("ReMoveADS : " + UserData.instance.removeADS +" ;  NotNetWork : " +GameController.instance.NotNetWork() +" ; m_HasVideoADS : " + m_HasVideoADS + " ; m_HasScreenADS : " + m_HasScreenADS + " ; adPlace : " + adPlace);
         m_NotADSCallBack = notADSCallBack;
+        m_SuccessCallBack = null;
+        m_FailureCallBack = null;
         // With ads removed, only places 2, 8 and 9 are skipped straight to the callback. Their
         // callbacks are expected to grant the base reward themselves, since nothing else is
         // granted here.
@@ -369,8 +371,7 @@ public class UnityADSClass : MonoBehaviour
             if (reward == 1)
             {
                 // The success and failure callbacks set by NewShowVideoADS, NewShowInteritals or
-                // ShowVedioOrInteritals are never cleared. A later msgType 1 for an ad shown
-                // through ShowADSAndReward will run them again.
+                // ShowVedioOrInteritals are cleared once this reply has run them.
                 if (m_SuccessCallBack != null)
                 { 
                     m_SuccessCallBack();
@@ -383,6 +384,8 @@ public class UnityADSClass : MonoBehaviour
                     m_FailureCallBack();
                 }
             }
+            m_SuccessCallBack = null;
+            m_FailureCallBack = null;
             m_ADSPlaying = false;
             // Reward dispatch uses m_AdPlace from the last ShowADS call, not a value from the
             // message. A second ShowADS before this reply arrives makes the first ad's reward go

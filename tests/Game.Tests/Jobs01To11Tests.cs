@@ -67,12 +67,13 @@ namespace Game.Tests
 
         // Android reports a video ready, the player clicks the ad button, Android is asked to show
         // it, and the video is watched to the end.
-        static void WatchVideoFor(string button)
+        static void WatchVideoFor(string button, Action whileShown = null)
         {
             Do(VideoReady);
             AndroidJavaObject.Calls.Clear();
             Do("click " + button);
             Assert.Contains(AndroidJavaObject.Calls, c => c.StartsWith("showAds") && c.Contains("\"adType\":2"));
+            whileShown?.Invoke();
             Do(VideoWatched);
         }
 
@@ -174,7 +175,7 @@ namespace Game.Tests
             Do("wait 4");
             Assert.Equal("6", Text("Canvas/TopPanel/AssetsText"));
 
-            // From level 11 a collect shows the interstitial Android has ready, and pays x1.
+            // From level 11 a collect shows the interstitial Android has ready, and pays x1 on its reply.
             Data.level = 11;
             Tap("Slot_1", 2);
             Do("send UnityADSClass receivedAdMsg {\"msgType\":0,\"adType\":1,\"hasAd\":1}");
@@ -182,7 +183,16 @@ namespace Game.Tests
             AndroidJavaObject.Calls.Clear();
             Do("click Canvas/UIAwardTip/CollectButton");
             Assert.Contains(AndroidJavaObject.Calls, c => c.StartsWith("showAds") && c.Contains("\"adType\":1"));
+            Assert.Equal(6f, Data.gold);
+            Do("send UnityADSClass receivedAdMsg {\"msgType\":1,\"adType\":1,\"reward\":1}");
             Assert.Equal((8f, 0f), (Data.gold, GameMain.instance._CurrentGold));
+
+            // Double with only a video ready pays nothing while it shows, then x2 on the reward reply.
+            Tap("Slot_2", 3);
+            Do("wait 4");
+            Do("click " + Collect);
+            WatchVideoFor("Canvas/UIAwardTip/DoubleButton", () => Assert.Equal(8f, Data.gold));
+            Assert.Equal((14f, 0f), (Data.gold, GameMain.instance._CurrentGold));
         }
 
         [Fact]
@@ -215,7 +225,11 @@ namespace Game.Tests
             Assert.Equal("Level" + held, Text(Row("BallPanel", 1, "LevelText")));
             Assert.False(Interactable(Row("BallPanel", 2)));
 
-            // Spending the last gold on a level: the "Lv +5" offer appears and pays after a video.
+            // Spending the last gold on a level: the "Lv +5" offer appears and pays after a video;
+            // its reply leaves an earlier power ad's time as it was.
+            Do("click " + Tabs + "GainToggle");
+            WatchVideoFor(Row("GainPanel", 4));
+            float power = Data.PowerDoubleTime;
             SetGold(Data.currentBallCost[1], Data.currentBallCostIndex[1]);
             Do("click " + row);
             Assert.Equal("Level" + (held + 1), Text(Row("BallPanel", 1, "LevelText")));
@@ -223,6 +237,7 @@ namespace Game.Tests
             Assert.Equal("  Lv +5", Text(Row("BallPanel", 1, "FreeButton/Text")));
             WatchVideoFor(Row("BallPanel", 1, "FreeButton"));
             Assert.Equal("Level" + (held + 6), Text(Row("BallPanel", 1, "LevelText")));
+            Assert.InRange(Data.PowerDoubleTime, power - 1, power);
         }
 
         [Fact]

@@ -217,6 +217,17 @@ namespace Game.Tests
             Assert.Equal(gold + 300f, Data.gold);
             Assert.False(Active("Canvas/RewardPanel"));
             Assert.DoesNotContain(Android, c => c.StartsWith("showAds"));
+
+            // The next bonus's free x2 by video ad pays nothing while the ad shows, then exactly
+            // twice the bonus.
+            Seconds(61);
+            Do("click Canvas/FloatReward");
+            gold = Data.gold;
+            Do("click Canvas/RewardPanel/PlayADSButton");
+            Assert.Contains(Android, c => c.StartsWith("showAds") && c.Contains("\"adType\":2"));
+            Assert.Equal(gold, Data.gold);
+            Send(VideoWatched);
+            Assert.Equal(gold + 600f, Data.gold);
         }
 
         [Fact]
