@@ -1169,12 +1169,13 @@ public class UIBottomPanel : MonoBehaviour
             {
                 case 0:
                     {
-                        // Only booster rows 0 and 1 are relabelled. Their button text follows
-                        // SpeedDoubleTime.
-                        if(i<2)
+                        // Only the ad rows 0 and 4 are relabelled. Row 0's button shows its lock
+                        // time while m_InComeDelay runs; row 4's follows PowerDoubleTime.
+                        if (i == 0 || i == 4)
                         {
                             m_ItemList[i]._ItemNameText.text = GetBoostersName(i);
-                            m_ItemList[i].m_ItemBut_Text.text = GameMain.instance.GetGameLanguageText(userdata.SpeedDoubleTime > 0 ? "Extend" : "Boost");
+                            m_ItemList[i].m_ItemBut_Text.text = (i == 0 && userdata.m_InComeDelay > 0) ? GameMain.instance.FloatInHMS(userdata.m_InComeDelay)
+                                : GameMain.instance.GetGameLanguageText((i == 4 && userdata.PowerDoubleTime > 0) ? "Extend" : "Boost");
                         }
                     }
                     break;

@@ -385,6 +385,7 @@ namespace Game.Tests
             Assert.Equal("一号火箭", Text(Row("BallPanel", 1, "NameText")));
             Assert.Equal("去除广告", Text(Row("ShopPanel", 0, "NameText")));
             Assert.Equal("快速现金", Text(Row("GainPanel", 0, "NameText")));
+            Assert.Equal(("80", "力量"), (Text(Row("GainPanel", 1, "ItemButton/Text")), Text(Row("GainPanel", 4, "NameText"))));
             Do("select " + language + " 1");
             Assert.Equal(("Sound", "Balls", "Rocket 1"), (Text(Row("SettingPanel", 1, "NameText")),
                 Text(Tabs + "BallToggle/Background/Label"), Text(Row("BallPanel", 1, "NameText"))));
