@@ -50,11 +50,16 @@ public static partial class MainScene
         world.m_DiamondEffectPrefab = EffectPiece("DiamondEffect");
     }
 
+    /// <summary>
+    /// A wall: its rect has the wall's size, and SelfAdaption fits its collider to that rect.
+    /// </summary>
     static void Wall(Transform parent, string name, Vector2 position, Vector2 size)
     {
-        GameObject wall = Child(parent, name);
-        wall.transform.position = position;
-        wall.AddComponent<BoxCollider2D>().size = size;
+        RectTransform wall = UI(parent, name);
+        wall.position = position;
+        wall.sizeDelta = size;
+        wall.gameObject.AddComponent<BoxCollider2D>();
+        wall.gameObject.AddComponent<SelfAdaption>();
     }
 
     /// <summary>

@@ -426,12 +426,9 @@ namespace Game.Tests
             Assert.Equal(expected, tall.Select((v, i) => v.y - common[i].y));
             Assert.All(tall.Select((v, i) => v.x - common[i].x), dx => Assert.Equal(0f, dx));
 
-            // No scene object has SelfAdaption: one made now fits its collider to its rect.
-            GameObject fitted = new GameObject("Fitted", typeof(RectTransform), typeof(BoxCollider2D));
-            fitted.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 120);
-            fitted.AddComponent<SelfAdaption>();
-            Do("frames 1");
-            Assert.Equal(new Vector2(300, 120), fitted.GetComponent<BoxCollider2D>().size);
+            // SelfAdaption has fitted each wall's collider to its rect.
+            GameObject wall = GameObject.Find("WorldRoot").transform.Find("WallTop").gameObject;
+            Assert.Equal(wall.GetComponent<RectTransform>().sizeDelta, wall.GetComponent<BoxCollider2D>().size);
         }
     }
 }
