@@ -426,7 +426,7 @@ namespace Game.Tests
             Assert.Equal(expected, tall.Select((v, i) => v.y - common[i].y));
             Assert.All(tall.Select((v, i) => v.x - common[i].x), dx => Assert.Equal(0f, dx));
 
-            // SelfAdaption has fitted each wall's collider to its rect.
+            // SelfAdaption has fitted a wall's collider to its rect.
             GameObject wall = GameObject.Find("WorldRoot").transform.Find("WallTop").gameObject;
             Assert.Equal(wall.GetComponent<RectTransform>().sizeDelta, wall.GetComponent<BoxCollider2D>().size);
         }
