@@ -204,8 +204,8 @@ public class BallBody : BallParent
     void FixedUpdate()
     {
         // This also fires for fast motion along one axis, since only one component has to be under
-        // 0.1.
-        if (CheckVelocityZero())
+        // 0.1. A ball shrinking away for a new game stands still on purpose and is not stalled.
+        if (!m_NewGameEffect && CheckVelocityZero())
         {
             if (!m_NeedReSetPos)
             {

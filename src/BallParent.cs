@@ -99,11 +99,10 @@ public class BallParent : MonoBehaviour
     {
         thisx = transform.position.x;
         thisy = transform.position.y;
-        // The random point lies within ±1 of the position, and its direction from the world origin
-        // becomes the heading. At (5,0) the point is x 4 to 6, y −1 to 1, so the ball heads mostly
-        // +x. Speed is always _Force.
+        // The random point lies within ±1 of the position, and its direction from the ball becomes
+        // the heading, so any direction can come up. Speed is always _Force.
         _CurrentDir = new Vector2(UnityEngine.Random.Range(thisx - 1, thisx + 1), UnityEngine.Random.Range(thisy - 1, thisy + 1));
-        _CurrentDir = (_CurrentDir).normalized;
+        _CurrentDir = (_CurrentDir - new Vector2(thisx, thisy)).normalized;
         _RigidBody.velocity = _CurrentDir * _Force;
     }
     public void ReSetVelocity()

@@ -561,6 +561,11 @@ public class GameMain : MonoBehaviour
 
 
 
+        if (userdata.RevenueDoubleTime > 0)
+        {
+            userdata.RevenueDoubleTime--;
+        }
+
         if (userdata.PowerDoubleTime>0)
 		{
 			userdata.PowerDoubleTime--;
@@ -569,9 +574,12 @@ public class GameMain : MonoBehaviour
         }
 		else
 		{
-            // With the power boost idle, temporaryMultiple is zeroed every tick; the revenue boost
-            // sharing it only lasts as long as the power boost is running.
-            userdata.temporaryMultiple = 0;
+            // With the power boost idle, temporaryMultiple is zeroed every tick unless the revenue
+            // boost, which shares it, still runs.
+            if (userdata.RevenueDoubleTime <= 0)
+            {
+                userdata.temporaryMultiple = 0;
+            }
             userdata.PowerDoubleTime = 0;
 
             if (userdata.currentMultiple == 0)
@@ -745,7 +753,7 @@ public class GameMain : MonoBehaviour
         if (instance != null && uiMain!=null && uiMain.GetBoostersPanel() != null)
         {
             uiMain.GetBoostersPanel().m_PowerItem.m_ItemButton.interactable = UnityADSClass.m_Instance.m_HasVideoADS;
-            uiMain.GetBoostersPanel().m_Income.m_ItemButton.interactable = UnityADSClass.m_Instance.m_HasVideoADS;
+            uiMain.GetBoostersPanel().m_Income.m_ItemButton.interactable = UnityADSClass.m_Instance.m_HasVideoADS && userdata.m_InComeDelay <= 0;
             uiMain.GetBallPanel().m_AutoATKItem.m_ItemButton.interactable = UnityADSClass.m_Instance.m_HasVideoADS;
         }
 
@@ -753,8 +761,10 @@ public class GameMain : MonoBehaviour
         // Convert.ToDateTime cannot parse throws here and stops the rest of the catch-up.
         DateTime regTime = System.Convert.ToDateTime(userdata.version);
 		// Every timer below is reduced by this same wall-clock span, so changing the device clock
-		// moves them all alike.
+		// moves them all alike. The reference then moves to now, so a later catch-up without a
+		// save in between takes off only the time since this one.
 		TimeSpan span = System.DateTime.Now - regTime;
+		userdata.version = System.DateTime.Now.ToString();
 
 		if (userdata.InGooglePlay==true)
         {
@@ -881,8 +891,9 @@ public class GameMain : MonoBehaviour
         {
             DeBug.LogError("总共离线秒数 : " + span.TotalSeconds);
             // 0.08 minutes is about 4.8 seconds; shorter absences, such as a quick focus flip,
-            // grant no offline collection.
-            if (span.TotalMinutes >= 0.08)
+            // grant no offline collection. While a reward is still on screen, _TotalDamage already
+            // holds it and is not scaled again.
+            if (span.TotalMinutes >= 0.08 && !uiMain._CollectMask.gameObject.activeSelf && !uiMain.m_FiveCollectMask.gameObject.activeSelf)
             {
                 DeBug.LogError("用户数据记录的总伤害 : " + userdata._TotalDamage);
                 // Offline reward: the damage total saved at pause is scaled by twice the seconds

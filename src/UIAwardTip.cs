@@ -208,7 +208,7 @@ public class UIAwardTip : MonoBehaviour {
             // The fallback grant runs only when neither a video nor an interstitial was shown.
             if (_adsType == 0)
             {
-                GetCurrentGold(1);
+                GetCurrentGold(2);
             }
         }
     }

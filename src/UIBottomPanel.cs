@@ -302,9 +302,8 @@ public class UIBottomPanel : MonoBehaviour
 
                         }
 						// This runs after both branches. For rows 0 and 4 the final interactable
-						// state therefore follows only ad availability, whatever the branch above
-						// set.
-						current.m_ItemButton.interactable = UnityADSClass.m_Instance.m_HasVideoADS;
+						// state follows ad availability, and row 0 stays off while its lock runs.
+						current.m_ItemButton.interactable = UnityADSClass.m_Instance.m_HasVideoADS && (i == 4 || userdata.m_InComeDelay <= 0);
 					}
 
 					switch (i)
@@ -647,12 +646,12 @@ public class UIBottomPanel : MonoBehaviour
                 // The reward is damage times 2 times the entry's multiple. For example, damage 10
                 // with multiple 60 gives 1200, before it is normalised against totalDamageIndex.
                 float gold = GameMain.worldRoot.StatisticsBallDamage() * 2 * GameResInfo.instance.ShopInfo[index + 6].multiple;
-                // AsForFloat leaves the exponent in MathfForIndex. totalDamageIndex is overwritten
-                // with it, and the collect mask then gets that same pair.
+                // AsForFloat leaves the exponent in MathfForIndex, and the collect mask gets that
+                // pair; the world's totalDamageIndex stays as it is.
                 gold = MathfExpand.AsForFloat(gold, GameMain.worldRoot.totalDamageIndex);
-                GameMain.worldRoot.totalDamageIndex = MathfExpand.MathfForIndex;
+                int goldIndex = MathfExpand.MathfForIndex;
                 GameMain.uiMain._CollectMask.m_ShopGold = gold;
-                GameMain.uiMain._CollectMask.m_ShopGoldIndex = GameMain.worldRoot.totalDamageIndex;
+                GameMain.uiMain._CollectMask.m_ShopGoldIndex = goldIndex;
 
                 GameMain.uiMain.SwitchCollectMask(true,true);
             }

@@ -343,7 +343,7 @@ public class UnityADSClass : MonoBehaviour
                         if ( GameMain.uiMain._BottomPanels.Count > 0)
                         {
                             GameMain.uiMain.GetBoostersPanel().m_PowerItem.m_ItemButton.interactable = true;
-                            GameMain.uiMain.GetBoostersPanel().m_Income.m_ItemButton.interactable = true ;
+                            GameMain.uiMain.GetBoostersPanel().m_Income.m_ItemButton.interactable = UserData.instance.m_InComeDelay <= 0;
                             GameMain.uiMain.GetBallPanel().m_AutoATKItem.m_ItemButton.interactable = true;
                             GameMain.uiMain.GetShopPanel().m_FreeGameGoldItem.m_ItemButton.interactable = (UserData.instance.currentfreeCount >= 1) ? m_HasVideoADS : false;
                         }
@@ -398,7 +398,7 @@ public class UnityADSClass : MonoBehaviour
                     OfflineCollect(adType, reward);
                     break;
                 case 3://倍增收益
-                    OfflineCollectDouble(1);
+                    OfflineCollectDouble(reward);
                     break;
                 case 4://自动攻击
                     GetBuff(m_AdPlace, reward);
@@ -416,10 +416,16 @@ public class UnityADSClass : MonoBehaviour
                     CollectADSReward(adType, reward);
                     break;
                 case 9://奖励金币翻倍
-                    // adType is passed where the method expects a multiplier flag. RamdomReward
-                    // ignores it except for the analytics label, so the chest gold is the same
-                    // whether or not the ad was completed.
-                    RamdomReward(adType);
+                    // A completed ad multiplies the chest gold by adType (2 for a video), as place 8
+                    // does; otherwise the chest gold is paid once.
+                    if (reward == 1)
+                    {
+                        BonusReward(adType);
+                    }
+                    else
+                    {
+                        RamdomReward(adType);
+                    }
                     break;
                 case 10://金币不足 通过广告免费得到金币
                     if (m_NotADSCallBack != null&&reward != 0)
@@ -773,13 +779,14 @@ public class UnityADSClass : MonoBehaviour
         GameMain.worldRoot.StartGoldEffectOBJ(50, Vector2.zero,
            GameMain.uiMain._AssetsImage.transform.position);
         // Per-second ball damage * 2 * 600 seconds gives double income for 10 minutes. The value
-        // is then normalised into mantissa and index. Only the displayed gold is animated;
-        // UserData.gold is not changed here.
+        // is then normalised into mantissa and index, animated and added to UserData.gold.
         float damage = GameMain.worldRoot.StatisticsBallDamage() * 2* 600;//共计10分钟
         int index = GameMain.worldRoot.totalDamageIndex;
         index = MathfExpand.GetIndex(damage, index);
         damage = MathfExpand.AsFloat(damage);
         GameMain.uiMain.LerpChangeGold(UserData.instance.gold, UserData.instance.goldIndex, damage, index,3f);
+        UserData.instance.gold = MathfExpand.ADD(UserData.instance.gold, UserData.instance.goldIndex, damage, index);
+        UserData.instance.goldIndex = MathfExpand.ADDIndex;
         GameMain.uiMain.GetBallPanel().NewUpdateBallItemInfo();
         GameMain.uiMain.GetBigBallPanel().NewUpdateBigBallItemInfo();
         GameMain.uiMain.UpdateTopPanelInfo();

@@ -254,6 +254,19 @@ namespace Game.Tests
             Main._CurrentGold = 10;
             Status(1, 0, 3);
             Assert.Equal(30f, Data.gold);
+
+            // Place 3 offers x2 or x5 only after a watched ad; place 9 doubles the chest gold
+            // only for a watched video.
+            Ads.ShowADS(2, 3);
+            Reward(0);
+            Assert.False(GameMain.uiMain.m_FiveCollectMask.gameObject.activeSelf);
+            GameMain.uiMain.m_RewardPanel.m_AddGold = 100;
+            Ads.ShowADS(2, 9);
+            Reward(0);
+            Assert.Equal(130f, Data.gold);
+            Ads.ShowADS(2, 9);
+            Reward(1);
+            Assert.Equal(330f, Data.gold);
         }
 
         [Fact]
@@ -267,6 +280,10 @@ namespace Game.Tests
             Assert.InRange(Data.freeRefreshTime, 199f, 200.5f);
             Assert.Equal(0, Data.currentfreeCount);
             Assert.Matches("0:3:(19|20)\"", PlayerHost.Run("show " + Row("BallPanel", 0, "DamageText")));
+            // A second focus with no save in between takes off only the time since the first
+            // (under a second, as the time stamp keeps whole seconds).
+            PlayerHost.Run("focus");
+            Assert.InRange(Data.freeRefreshTime, 198f, 200.5f);
 
             // Timers shorter than the time away end at zero; the revenue boost takes its multiple
             // along, and the free diamonds are refilled.

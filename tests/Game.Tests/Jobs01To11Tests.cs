@@ -193,6 +193,13 @@ namespace Game.Tests
             Do("click " + Collect);
             WatchVideoFor("Canvas/UIAwardTip/DoubleButton", () => Assert.Equal(8f, Data.gold));
             Assert.Equal((14f, 0f), (Data.gold, GameMain.instance._CurrentGold));
+
+            // With no ad ready, Double pays x2 at once.
+            Tap("Slot_3", 3);
+            Do("wait 4");
+            Do("click " + Collect);
+            Do("click Canvas/UIAwardTip/DoubleButton");
+            Assert.Equal((20f, 0f), (Data.gold, GameMain.instance._CurrentGold));
         }
 
         [Fact]
@@ -286,6 +293,11 @@ namespace Game.Tests
             Do("wait 2");
             Assert.False(Interactable(Row("GainPanel", 0)));
             Assert.Matches(@"^1:59:5\d$", Text(Row("GainPanel", 0, "ItemButton/Text")));
+            // A video ready, or a return to the game, during the lock leaves it off.
+            Do(VideoReady);
+            Assert.False(Interactable(Row("GainPanel", 0)));
+            Do("focus");
+            Assert.False(Interactable(Row("GainPanel", 0)));
 
             // Power: a temporary multiple, shown in the x-panel.
             WatchVideoFor(Row("GainPanel", 4));

@@ -114,6 +114,10 @@ namespace Game.Tests
             float total = Data._TotalDamage;
             Assert.InRange(total, 119f, 125f);
             Assert.True(Active("Canvas/CollectMask"));
+            // Back from 10 s away with the reward still on screen, it is not scaled again.
+            Data.version = DateTime.Now.AddSeconds(-10).ToString();
+            Do("focus");
+            Assert.Equal(total, Data._TotalDamage);
             Do("wait 1.5");
             Assert.InRange(float.Parse(Text(Mask + "GoldText")), 1f, total - 1f);
             Assert.False(Interactable(Mask + "CollectButton"));
@@ -167,6 +171,11 @@ namespace Game.Tests
             Do("wait 1");
             Assert.Equal(98f, Data.SpeedDoubleTime);
             Assert.Equal("0:1:38", Text(Row("GainPanel", 0, "ItemButton/Text")));
+
+            // The revenue boost ticks too, and keeps the multiple it shares once power is over.
+            (Data.PowerDoubleTime, Data.RevenueDoubleTime, Data.temporaryMultiple) = (0, 10, 1);
+            Do("wait 1");
+            Assert.Equal((9f, 1), (Data.RevenueDoubleTime, Data.temporaryMultiple));
         }
 
         [Fact]

@@ -60,6 +60,16 @@ public class WorldTests : IDisposable
         Assert.Equal(4f, square._CurrentHP);
         Assert.Equal(gold + 1f, GameMain.instance._CurrentGold);
         Assert.Equal(1f, World._CurrentHitDamage);
+
+        // A new heading points anywhere around the ball, not only away from the world origin.
+        ball.transform.position = new Vector3(2, 2, 0);
+        int back = 0;
+        for (int i = 0; i < 40; i++)
+        {
+            ball.AutoSetVelocity();
+            back += ball._RigidBody.velocity.x < 0 ? 1 : 0;
+        }
+        Assert.InRange(back, 1, 39);
     }
 
     [Fact]
@@ -151,6 +161,10 @@ public class WorldTests : IDisposable
         Assert.All(World._CurrentBallList, b => Assert.True(b == null));
         Assert.Equal(1, Data.level);
         Assert.All(World._squareParent, s => Assert.Equal(5f, s._CurrentHP));
+        // The shrink keeps its own 3 to 7 s; the still ball is not taken for a stalled one.
+        PlayerHost.Run("frames 3");
+        Assert.InRange(ball.m_Timer.target, 3f, 7f);
+        Assert.False(ball.m_NeedReSetPos);
         PlayerHost.Run("wait 10");
         Assert.True(ball == null);
     }
