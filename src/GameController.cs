@@ -49,6 +49,8 @@ public class GameController : MonoBehaviour {
 		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 		jo.Call ("IsReay");
+		jo.Dispose ();
+		jc.Dispose ();
        
     }
 	void Start ()

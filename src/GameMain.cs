@@ -142,9 +142,9 @@ public class GameMain : MonoBehaviour
         {
             if (userdata.unlockBigBall[1]==false && userdata.level >= 21)
             {
-                // Reached only at level 21 or more, so the else-if for level 31 below can never
-                // run while unlockBigBall[1] is false.
-                if(userdata.level >= userdata.m_LockLevel+5)
+                // Level 31 is checked here too, since the else-if below is never reached while
+                // unlockBigBall[1] is false.
+                if(userdata.level >= userdata.m_LockLevel+5 || userdata.level >= 31)
                 {
                     return true;
                 }

@@ -263,11 +263,10 @@ public class UIBottomPanelItem : MonoBehaviour
             if (this.m_IsDownEffect == true)
             {
                 //按下彈回大小
-                if (this._TypeID == 4 && this._ItemID == 2)
+                if (this._TypeID == 4 && this._ItemID == 0)
                 {
-                    // Settings item 2 scales its dropdown, but it lerps from the button's scale
-                    // rather than the dropdown's.
-                    this._DropDown.transform.localScale = Vector3.Lerp(this.m_ItemButton.transform.localScale, Vector3.one, m_Timer.Completion);
+                    // Settings item 0 shows its dropdown in place of the button and scales that.
+                    this._DropDown.transform.localScale = Vector3.Lerp(this._DropDown.transform.localScale, Vector3.one, m_Timer.Completion);
                 }
                 else
                 {

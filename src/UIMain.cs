@@ -365,9 +365,10 @@ public class UIMain : MonoBehaviour
                 _GoldTipsText.text = "+" + GameMain.instance.GetCompanyStr(m_AddGold, m_AddGoldIndex);
             }
 
-            // Lerps from the gold before the gain to the saved total, so the displayed value
-            // climbs over the timer's duration; the collect button stays locked until it ends.
-            currentChangeGold = Mathf.Lerp(m_CurrentGold, userdata.gold, timer.Completion);
+            // Lerps from the gold before the gain, taken to the saved total's unit, to the saved
+            // total, so the displayed value climbs over the timer's duration; the collect button
+            // stays locked until it ends.
+            currentChangeGold = Mathf.Lerp(MathfExpand.CompareMax(m_CurrentGold, m_CurrentGoldIndex, userdata.goldIndex), userdata.gold, timer.Completion);
 
             _AssetsText.text = GameMain.instance.GetCompanyStr(currentChangeGold, userdata.goldIndex);
         }

@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         /// <summary>
         /// Every Call as "METHOD ARG1 ARG2 ..." (what is printed after "android: "), in order.
@@ -31,6 +31,13 @@ namespace UnityEngine
             }
             Console.Out.WriteLine("android: " + line);
             Calls.Add(line);
+        }
+
+        /// <summary>
+        /// Releases the Java reference; the stand-in holds none.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         public T GetStatic<T>(string fieldName)
