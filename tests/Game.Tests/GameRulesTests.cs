@@ -7,9 +7,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 7, second paragraph: the rules the jobs rest on (number and time formatting, level
-    // brackets, the rating and ad gates, the ad bridge, the time-away catch-up, the purchase
-    // refusals), called on a started game.
+    // The rules the play rests on (number and time formatting, level brackets, the rating and ad
+    // gates, the ad bridge, the time-away catch-up, the purchase refusals), called on a started
+    // game.
     public class GameRulesTests : IDisposable
     {
         const string Rows = "Canvas/BottomPanel/Content/{0}/Scroll View/Viewport/Content/BottomItem(Clone)[{1}]/";
@@ -214,7 +214,8 @@ namespace Game.Tests
         [Fact]
         public void AndroidAdMessagesPayByPlaceAndFallBackOnPlayStatus()
         {
-            // A banner not ready is asked for again 5 seconds later (Job18 shows a ready one).
+            // A banner not ready is asked for again 5 seconds later (AdBridgeFollowsAndroidsMessages
+            // shows a ready one).
             m_Android.Clear();
             Ready(0, 0);
             PlayerHost.Run("wait 5");
@@ -272,7 +273,8 @@ namespace Game.Tests
         [Fact]
         public void TimeAwayComesOffTheTimersAndEndsTheShorterOnes()
         {
-            // Job14 covers the boosts on resume; here focus, the free-diamond timer and the label.
+            // SaveAndResumeRestoreTheRunAndTakeTheTimeAwayOffTheBoosts covers the boosts on resume; here
+            // focus, the free-diamond timer and the label.
             Data.version = DateTime.Now.AddSeconds(-100).ToString();
             Data.AutoATKTime = Data.freeRefreshTime = 300;
             Data.currentfreeCount = 0;
@@ -303,7 +305,7 @@ namespace Game.Tests
         public void PanelsRefuseBallsAndBoostsThePlayerCannotPayFor()
         {
             // A ball row drawn while the gold sufficed and clicked once it fell short buys nothing
-            // (Job06 covers the row being disabled).
+            // (BallsPanelBuysLevelsUpAndOffersFreeLevels covers the row being disabled).
             Data.gold = Data.currentBallCost[2];
             PlayerHost.Run("click " + Tabs + "GainToggle");
             PlayerHost.Run("click " + Tabs + "BallToggle");
@@ -321,7 +323,7 @@ namespace Game.Tests
             Assert.False(GameMain.uiMain._CollectMask.gameObject.activeSelf);
 
             // With a ball, fast cash or a multiplier (row 5) one diamond short spends nothing
-            // (Job08 buys them at their price).
+            // (BoostersPayByVideoAndForDiamonds buys them at their price).
             Data.gold = Data.currentBallCost[1];
             PlayerHost.Run("click " + Tabs + "BallToggle");
             Assert.Equal("", PlayerHost.Run("click " + Row("BallPanel", 1)));

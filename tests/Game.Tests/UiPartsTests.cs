@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the loading mask's two outcomes, the floating reward and the award dialog's collect.
+// The loading mask's two outcomes, the floating reward and the award dialog's collect.
 public class UiPartsTests : IDisposable
 {
     private readonly string m_DataPath = TestGame.Start();

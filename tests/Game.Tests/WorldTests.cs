@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the board. A ball hits a square, the splash and its cooldown, levels, ball level-ups
-// and the prestige restart, on the real scene. The tap is Jobs01To11Tests.Job03's.
+// The board. A ball hits a square, the splash and its cooldown, levels, ball level-ups and the
+// prestige restart, on the real scene. The tap is BoardAndPanelsTests.TapHitsTheHoldSquare's.
 public class WorldTests : IDisposable
 {
     private readonly string m_DataPath = TestGame.Start();

@@ -10,10 +10,10 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs 12 to 22 of JOBS.md, one test each: the game started as the player does, driven through
+    /// The game started as the player does, one test a part of play, driven through
     /// PlayerHost's input commands, checked on what the screen shows or the save holds.
     /// </summary>
-    public class Jobs12To22Tests : IDisposable
+    public class TimeAndPromptsTests : IDisposable
     {
         const string Mask = "Canvas/CollectMask/GoldCollectPanel/";
         const string Guide = "Canvas/UIGuide(Clone)/Panel/";
@@ -101,7 +101,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job12_OfflineRewardOpensAndPays()
+        public void OfflineRewardOpensAndPays()
         {
             string folder = Start();
             BuyFirstBall();
@@ -151,7 +151,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job13_TimedBoostsTickEachSecondAndTheBoardGoesIntoTheSave()
+        public void TimedBoostsTickEachSecondAndTheBoardGoesIntoTheSave()
         {
             Start();
             Data.AutoATKTime = Data.SpeedDoubleTime = Data.PowerDoubleTime = Data.m_InComeDelay = Data.freeRefreshTime = 100;
@@ -179,7 +179,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job14_SaveAndResumeRestoreTheRunAndTakeTheTimeAwayOffTheBoosts()
+        public void SaveAndResumeRestoreTheRunAndTakeTheTimeAwayOffTheBoosts()
         {
             string folder = Start();
             BuyFirstBall();
@@ -206,7 +206,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job15_FloatingBonusAppearsAfterAMinuteAndPaysDamageTimes300()
+        public void FloatingBonusAppearsAfterAMinuteAndPaysDamageTimes300()
         {
             Start();
             BuyFirstBall();
@@ -240,7 +240,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job16_TutorialLeadsFromCollectToLevelUpToTheTargetToTheBuff()
+        public void TutorialLeadsFromCollectToLevelUpToTheTargetToTheBuff()
         {
             Start();
             Assert.True(Active("Canvas/TopMask") && Active("Canvas/BottomMask"));
@@ -287,7 +287,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job17_RatingPromptPaysForASuggestionAndForFiveStarsOnReturn()
+        public void RatingPromptPaysForASuggestionAndForFiveStarsOnReturn()
         {
             OpenRatingPrompt();
             Assert.Equal("what do you think of our game?", Text(Eval + "ContentText"));
@@ -320,7 +320,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job18_AdBridgeFollowsAndroidsMessages()
+        public void AdBridgeFollowsAndroidsMessages()
         {
             Start();
             string[] adButtons = { Row("GainPanel", 0), Row("GainPanel", 4), Row("BallPanel", 0), Row("ShopPanel", 1) };
@@ -360,7 +360,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job19_DeveloperButtonsSpeedUpAddGoldAndAddLevels()
+        public void DeveloperButtonsSpeedUpAddGoldAndAddLevels()
         {
             Start();
             const string dev = "Canvas/DeveloperModePanel/";
@@ -386,7 +386,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_FpsReadoutAndCounterCount60FramesASecond()
+        public void FpsReadoutAndCounterCount60FramesASecond()
         {
             Start();
             // An inspector switch in the editor.
@@ -404,7 +404,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job21_CollectedGoldIsShownWithItsUnit()
+        public void CollectedGoldIsShownWithItsUnit()
         {
             // The rules themselves are in GameRulesTests; here 800 gold and 700 collected.
             Start();
@@ -422,7 +422,7 @@ namespace Game.Tests
             .SelectMany(r => new[] { r.anchoredPosition, r.sizeDelta }).ToList();
 
         [Fact]
-        public void Job22_TallScreenMovesThePanelsAndSelfAdaptionFitsItsCollider()
+        public void TallScreenMovesThePanelsAndSelfAdaptionFitsItsCollider()
         {
             Start();
             List<Vector2> common = Layout();

@@ -8,9 +8,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 1 to 11 of JOBS.md, one test each: a fresh game started as the player does, driven by
+    // A fresh game started as the player does, one test a part of play, driven by
     // PlayerHost's input commands, checked on what the screen shows or the save holds.
-    public class Jobs01To11Tests : IDisposable
+    public class BoardAndPanelsTests : IDisposable
     {
         const string Panels = "Canvas/BottomPanel/Content/";
         const string Tabs = "Canvas/BottomPanel/BottomToggle/";
@@ -78,7 +78,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job01_StartBuildsNewGame()
+        public void StartBuildsNewGame()
         {
             string[] panels = { "GainPanel", "BallPanel", "PrestigePanel", "ShopPanel", "SettingPanel" };
             Assert.Equal(new[] { 8, 26, 5, 9, 3 }, panels.Select(p => Children(Panels + p + "/Scroll View/Viewport/Content")));
@@ -108,7 +108,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job02_BoughtBallBreaksSquaresOnItsOwn()
+        public void BoughtBallBreaksSquaresOnItsOwn()
         {
             // WorldTests covers a single hit's HP and gold and the big ball's splash radius.
             BuyFirstBall();
@@ -124,7 +124,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job03_TapHitsTheHoldSquare()
+        public void TapHitsTheHoldSquare()
         {
             string square = "WorldRoot/Slot_0/Square";
             Assert.Equal("Hold", Text(square + "/HPText"));
@@ -141,7 +141,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job04_ClearedBoardLevelsUpAndUnlocksPrestige()
+        public void ClearedBoardLevelsUpAndUnlocksPrestige()
         {
             // WorldTests checks the level waits for the last square; here taps clear the board.
             Do("wait 180");
@@ -161,7 +161,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job05_CollectIsFreeForBeginnersAndByAdFromLevel11()
+        public void CollectIsFreeForBeginnersAndByAdFromLevel11()
         {
             // UiPartsTests covers a beginner's collect x1; here the free double and the ad from level 11.
             string ball = Row("BallPanel", 1);
@@ -203,7 +203,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job06_BallsPanelBuysLevelsUpAndOffersFreeLevels()
+        public void BallsPanelBuysLevelsUpAndOffersFreeLevels()
         {
             Data.level = 12;
             Do(VideoReady);
@@ -248,7 +248,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job07_PrestigeRestartsTheRunWithABigBall()
+        public void PrestigeRestartsTheRunWithABigBall()
         {
             Do(VideoReady);
             Do("wait 60");
@@ -282,7 +282,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job08_BoostersPayByVideoAndForDiamonds()
+        public void BoostersPayByVideoAndForDiamonds()
         {
             BuyFirstBall();
             Do("click " + Tabs + "GainToggle");
@@ -326,7 +326,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job09_AutoAttackAimsBallsWhileItsTimerRuns()
+        public void AutoAttackAimsBallsWhileItsTimerRuns()
         {
             BuyFirstBall();
             BallBody ball = World._CurrentBallList[1];
@@ -348,7 +348,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job10_ShopAnswersUnpaidAndGivesFreeDiamondsByVideo()
+        public void ShopAnswersUnpaidAndGivesFreeDiamondsByVideo()
         {
             Do("click " + Tabs + "ShopToggle");
             Do("click " + Row("ShopPanel", 0));
@@ -381,7 +381,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job11_SettingsSwitchLanguageMuteAndShowPrivacy()
+        public void SettingsSwitchLanguageMuteAndShowPrivacy()
         {
             Do("click " + Tabs + "SettingToggle");
             string language = Row("SettingPanel", 0, "DropDown");
