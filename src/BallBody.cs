@@ -57,7 +57,7 @@ public class BallBody : BallParent
         _Level = UserData.instance.currentBallLevel[_BallID];
         _Damage = UserData.instance.currentBallDamage[_BallID];
         _DamageIndex = UserData.instance.currentBallDamageIndex[_BallID];
-        _Cost = (float)UserData.instance.currentBallCost[_BallID];
+        _Cost = UserData.instance.currentBallCost[_BallID];
         _CostIndex = UserData.instance.currentBallCostIndex[_BallID];
 
         // Balls 2 to 5 at level 1 start from fixed costs, which still get the ×1.1 below. For

@@ -134,9 +134,7 @@ public class BlockParent : MonoBehaviour
     /// </summary>
     public void ReSetStartHP()
     {
-        int index;
-        _StartHP = GetLevelHP(userdata.level, out index);
-        _StartHPIndex = index;
+        _StartHP = GetLevelHP(userdata.level, out _StartHPIndex);
         _CurrentHP = _StartHP;
         _CurrentHPIndex = _StartHPIndex;
         _IsDie = false;

@@ -29,9 +29,8 @@ public static class ColorHSV {
     /// </summary>
     public static Color ChangeColorHSV (float t)
     {
-        var T = Mathf.Lerp (startColorH, endColorH, t);
-        Color color = Color.HSVToRGB (T, startColorS, startColorV);
-        return color;
+        var hue = Mathf.Lerp (startColorH, endColorH, t);
+        return Color.HSVToRGB (hue, startColorS, startColorV);
     }
 
 }

@@ -1037,8 +1037,7 @@ public class GameMain : MonoBehaviour
      
     public int GetMathfIndex(int currentindex)
     {
-        int index = currentindex;
-        return index;
+        return currentindex;
     }
     /// <summary>
     /// 带单位的数值输出
@@ -1050,12 +1049,10 @@ public class GameMain : MonoBehaviour
     {
         // The value is already a mantissa with its unit index: index 0 shows an integer, otherwise
         // 2 decimals below 10, 1 below 100, none above.
-        string _value = num.ToString(
+        return num.ToString(
                 index == 0 ? "0" : (num > 99.9) ? "0" : (num > 9.9) ? "0.0" : "0.00"
                 ) +
                 GameResInfo.instance.CompanyData[index].company;
-
-        return _value;
     }
 
 

@@ -199,7 +199,7 @@ public struct MathfExpand {
     /// </summary>
     public static float CompareMax(float num, int currentIndex,int maxIndex)
     {
-        if ((maxIndex - currentIndex) < 0f)
+        if ((maxIndex - currentIndex) < 0)
         {
             return num;
         }
@@ -211,7 +211,7 @@ public struct MathfExpand {
             }
             else
             {
-                return num = num * 0.000000001f;
+                return num * 0.000000001f;
             }
         }
 

@@ -116,8 +116,7 @@ public class UIAwardTip : MonoBehaviour {
         Vector2 distination = GameMain.uiMain._CollectButton.transform.position;
         Vector2 goldTarget = GameMain.uiMain._AssetsImage.transform.position;
         // The last effect argument is true only for a doubled reward.
-        int amine = reward == 1 ? 0 : 1;
-        world.StartGoldEffectOBJ(count, distination, goldTarget, amine != 0);
+        world.StartGoldEffectOBJ(count, distination, goldTarget, reward != 1);
 
         // This reads userdata.gold before the next line adds to it, so the animation starts from
         // the old amount and moves toward the new one.

@@ -133,11 +133,12 @@ public class UIBottomPanelItem : MonoBehaviour
                     this.m_ItemBackGround.sizeDelta = m_BoostersImageSize;
                     this.m_ItemBackGround.anchoredPosition += m_BoostersImageOffSet;
                     this.m_ItemBut_DiamondImage.gameObject.SetActive(true);
-                    var newRect2 = this.m_ItemBut_Text.GetComponent<RectTransform>();
-                    newRect2.anchoredPosition = new Vector2(0, newRect2.anchoredPosition.y);
-                    // This only clears the label's x. Because RectTransform is a class, newRect2
-                    // is the same component, so this assignment writes the value it already holds.
-                    this.m_ItemBut_Text.GetComponent<RectTransform>().anchoredPosition = newRect2.anchoredPosition;
+                    var boosterTextRect = this.m_ItemBut_Text.GetComponent<RectTransform>();
+                    boosterTextRect.anchoredPosition = new Vector2(0, boosterTextRect.anchoredPosition.y);
+                    // This only clears the label's x. Because RectTransform is a class,
+                    // boosterTextRect is the same component, so this assignment writes the value it
+                    // already holds.
+                    this.m_ItemBut_Text.GetComponent<RectTransform>().anchoredPosition = boosterTextRect.anchoredPosition;
                 }
                 //Item's ADS Button
                 if (this._ItemID == 0 || this._ItemID == 4)
@@ -165,10 +166,10 @@ public class UIBottomPanelItem : MonoBehaviour
                 {
                     this.m_ItemBackGround.sizeDelta = m_BoostersImageSize;
                     this.m_ItemBackGround.anchoredPosition += m_BoostersImageOffSet;
-                    var newRect = this._ItemImage.GetComponent<RectTransform>();
+                    var ballImageRect = this._ItemImage.GetComponent<RectTransform>();
                     // This narrows the image by 30 units, for example 120 wide becomes 90. The
                     // height is left unchanged.
-                    this._ItemImage.GetComponent<RectTransform>().sizeDelta = new Vector2(newRect.sizeDelta.x - 30, newRect.sizeDelta.y);
+                    this._ItemImage.GetComponent<RectTransform>().sizeDelta = new Vector2(ballImageRect.sizeDelta.x - 30, ballImageRect.sizeDelta.y);
 
                     this._ItemDamageText.color = this._StartColor;
                     this._ItemLevelText.gameObject.SetActive(false);
@@ -193,18 +194,18 @@ public class UIBottomPanelItem : MonoBehaviour
                 }
                 else
                 {
-                    var newRect2 = this.m_ItemBut_Text.GetComponent<RectTransform>();
-                    newRect2.anchoredPosition = new Vector2(0, newRect2.anchoredPosition.y);
-                    this.m_ItemBut_Text.GetComponent<RectTransform>().anchoredPosition = newRect2.anchoredPosition;
+                    var shopTextRect = this.m_ItemBut_Text.GetComponent<RectTransform>();
+                    shopTextRect.anchoredPosition = new Vector2(0, shopTextRect.anchoredPosition.y);
+                    this.m_ItemBut_Text.GetComponent<RectTransform>().anchoredPosition = shopTextRect.anchoredPosition;
                 }
                 break;
 
             case 4:
                 this.m_ItemBackGround.sizeDelta = m_SettingImageSize;
                 this.m_ItemBackGround.anchoredPosition += m_SettingImageOffSet;
-                var newRect3 = this.m_ItemBut_Text.GetComponent<RectTransform>();
-                newRect3.anchoredPosition = new Vector2(0, newRect3.anchoredPosition.y);
-                this.m_ItemBut_Text.GetComponent<RectTransform>().anchoredPosition = newRect3.anchoredPosition;
+                var settingTextRect = this.m_ItemBut_Text.GetComponent<RectTransform>();
+                settingTextRect.anchoredPosition = new Vector2(0, settingTextRect.anchoredPosition.y);
+                this.m_ItemBut_Text.GetComponent<RectTransform>().anchoredPosition = settingTextRect.anchoredPosition;
 
                 if (this._ItemID == 0)
                 {

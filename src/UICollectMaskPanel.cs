@@ -155,13 +155,13 @@ public class UICollectMaskPanel : MonoBehaviour
     }
 
     //儲存暫存遊戲金碎屍
-    public void SaveGameGoldLerpData(int a, int b, int c)
+    public void SaveGameGoldLerpData(int startGameGold, int targetGameGold, int addGameGold)
     {
-        this.m_SaveGameGold = a;
-        this.m_LerpGameGold = b;
-        this.m_AddGameGold = c;
+        this.m_SaveGameGold = startGameGold;
+        this.m_LerpGameGold = targetGameGold;
+        this.m_AddGameGold = addGameGold;
 
-        this.m_D_DiamondsText.text = c.ToString("0");
+        this.m_D_DiamondsText.text = addGameGold.ToString("0");
     }
 
     /// <summary>

@@ -88,7 +88,7 @@ public class UIEvaluatePanel : MonoBehaviour
 
             // The close-and-later paths send the same three events, so a star count of 0 means the
             // panel was dismissed before any star was picked.
-            GameAnalyticsSDK.GameAnalytics.NewDesignEvent("evaluate_clickstar : Level-" + UserData.instance.level + " : gametime", (float)UserData.instance.gameTime);
+            GameAnalyticsSDK.GameAnalytics.NewDesignEvent("evaluate_clickstar : Level-" + UserData.instance.level + " : gametime", UserData.instance.gameTime);
 
             gameObject.SetActive(false);
         });
@@ -102,7 +102,7 @@ public class UIEvaluatePanel : MonoBehaviour
                 //GA您是否喜欢游戏  用户点击好的给评价
                 GameAnalyticsSDK.GameAnalytics.NewDesignEvent("evaluate_confirm : Level-" + UserData.instance.level +" : star-" + m_StarsIndex);
 
-                GameAnalyticsSDK.GameAnalytics.NewDesignEvent("evaluate_confirm : Level-" + UserData.instance.level + " : gametime", (float)UserData.instance.gameTime);
+                GameAnalyticsSDK.GameAnalytics.NewDesignEvent("evaluate_confirm : Level-" + UserData.instance.level + " : gametime", UserData.instance.gameTime);
 
                 // Only the animation data for +20 is saved here; gameGold itself is not raised on
                 // this path, unlike the suggestion path below.
@@ -125,7 +125,7 @@ public class UIEvaluatePanel : MonoBehaviour
             //GA您喜欢多少星
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("evaluate_clickstar : Level-" + UserData.instance.level + " : Stars-" + m_StarsIndex);
 
-            GameAnalyticsSDK.GameAnalytics.NewDesignEvent("evaluate_clickstar : Level-" + UserData.instance.level + " : gametime", (float)UserData.instance.gameTime);
+            GameAnalyticsSDK.GameAnalytics.NewDesignEvent("evaluate_clickstar : Level-" + UserData.instance.level + " : gametime", UserData.instance.gameTime);
 
             gameObject.SetActive(false);
         });

@@ -275,14 +275,14 @@ public class UIMain : MonoBehaviour
                 m_BottomMask.SetActive(true);
             }
 
-            var temp = Instantiate(m_UIGuide, GameController.instance.m_MainCanvas.transform);
-            temp.m_Tips = m_Tips;
-            temp.m_CollectAct = () =>
+            var guide = Instantiate(m_UIGuide, GameController.instance.m_MainCanvas.transform);
+            guide.m_Tips = m_Tips;
+            guide.m_CollectAct = () =>
             {
                 UnityADSClass.m_Instance.CollectADSReward(1, 1);
             };
 
-            temp.m_LevelUpAct = () =>
+            guide.m_LevelUpAct = () =>
             {
                 GetBallPanel().BallOnClick(1);
                 m_TopMask.SetActive(false);
@@ -290,7 +290,7 @@ public class UIMain : MonoBehaviour
             };
 
 
-            temp.m_GainAct = () =>
+            guide.m_GainAct = () =>
             {
                 // Turning tab 0 on goes through the toggle handler, so the boosters panel opens
                 // before its content position is reset.
@@ -299,7 +299,7 @@ public class UIMain : MonoBehaviour
                 GetBoostersPanel().ReSetContentPos();
             };
 
-            temp.m_BuffAct = () =>
+            guide.m_BuffAct = () =>
             {
                 userdata.PowerDoubleTime += GameResInfo.instance.GainInfo[3].value;
                 userdata.temporaryMultiple = 1;
@@ -322,7 +322,7 @@ public class UIMain : MonoBehaviour
             return;
         if (userdata.unlockBigBall[userdata.m_PrestigeTipsIndex])
         {
-            if (userdata.level >= m_PrestigeTipsBool[userdata.m_PrestigeTipsIndex])
+            if (userdata.level >= m_PrestigeTipsLevel[userdata.m_PrestigeTipsIndex])
             {
                 if (userdata.m_PrestigeTipsIndex == 0)
                 {
@@ -469,13 +469,13 @@ public class UIMain : MonoBehaviour
     /// Level thresholds per prestige milestone, indexed by m_PrestigeTipsIndex; the order must
     /// match unlockBigBall.
     /// </summary>
-    int[] m_PrestigeTipsBool = { 30, 50, 75, 100, 150 };
+    int[] m_PrestigeTipsLevel = { 30, 50, 75, 100, 150 };
     public void OpenBottomPanel(int index)
     {
         m_BottomToggleIndex = index;
         if (userdata.m_PrestigeTipsIndex < userdata.unlockBigBall.Count && userdata.unlockBigBall[userdata.m_PrestigeTipsIndex])
         {
-            if (userdata.level >= m_PrestigeTipsBool[userdata.m_PrestigeTipsIndex])
+            if (userdata.level >= m_PrestigeTipsLevel[userdata.m_PrestigeTipsIndex])
             {
                 if (userdata.m_PrestigeTipsIndex == 0)
                 {
@@ -535,14 +535,14 @@ public class UIMain : MonoBehaviour
     }
 
     /// <summary>
-    /// Animates the displayed game gold from a to b over t seconds; userdata.gameGold is not
-    /// changed here.
+    /// Animates the displayed game gold from fromGameGold to toGameGold over duration seconds;
+    /// userdata.gameGold is not changed here.
     /// </summary>
-    public void LerpUpGameGold(int a, int b, float t)
+    public void LerpUpGameGold(int fromGameGold, int toGameGold, float duration)
     {
-        m_CurrentGameGold = a;
-        m_TargetGameGold = b;
-        m_GameGoldTimer.SetTarget(t);
+        m_CurrentGameGold = fromGameGold;
+        m_TargetGameGold = toGameGold;
+        m_GameGoldTimer.SetTarget(duration);
         m_GameGoldTimer.Start();
     }
 

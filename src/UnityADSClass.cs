@@ -557,10 +557,10 @@ public class UnityADSClass : MonoBehaviour
     /// <summary>
     /// 离线奖励X2
     /// </summary>
-    public void OfflineCollectDouble(int index)
+    public void OfflineCollectDouble(int reward)
     {
         GameAnalytics.NewDesignEvent("click_offline_collectDouble : " +GameMain.instance.GetLevelInterval(UserData.instance.level));
-        if (index == 0)
+        if (reward == 0)
         {
             return;
         }
@@ -620,24 +620,24 @@ public class UnityADSClass : MonoBehaviour
     /// <summary>
     /// 获取Buff
     /// </summary>
-    public void GetBuff(int adType, int reward)
+    public void GetBuff(int adPlace, int reward)
     {
         if (reward == 0)
         {
             return;
         }
 
-        if (adType == 4)
+        if (adPlace == 4)
         {
-            // GainInfo index is adType - 4: place 4 uses entry 0 and place 5 uses entry 1. Place 6
+            // GainInfo index is adPlace - 4: place 4 uses entry 0 and place 5 uses entry 1. Place 6
             // uses entry 3 directly.
-            UserData.instance.AutoATKTime += GameResInfo.instance.GainInfo[adType - 4].value;
+            UserData.instance.AutoATKTime += GameResInfo.instance.GainInfo[adPlace - 4].value;
             GameMain.worldRoot.AutoTap(true);
             GameAnalytics.NewDesignEvent("click_buff_click : " + GameMain.instance.GetLevelInterval(UserData.instance.level));
         }
-        else if (adType == 5)
+        else if (adPlace == 5)
         {
-            UserData.instance.SpeedDoubleTime += GameResInfo.instance.GainInfo[adType - 4].value;
+            UserData.instance.SpeedDoubleTime += GameResInfo.instance.GainInfo[adPlace - 4].value;
             GameMain.worldRoot.AllBallSpeedDouble(true, 2);
             // The speed event is not logged when adoptTipsIndex is 4.
             if(UserData.instance.adoptTipsIndex!=4)
@@ -645,7 +645,7 @@ public class UnityADSClass : MonoBehaviour
                 GameAnalytics.NewDesignEvent("click_buff_speed : " + GameMain.instance.GetLevelInterval(UserData.instance.level));
             }
         }
-        else if (adType == 6)
+        else if (adPlace == 6)
         {
             UserData.instance.PowerDoubleTime += GameResInfo.instance.GainInfo[3].value;
             UserData.instance.temporaryMultiple = 1;
